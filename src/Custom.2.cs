@@ -2,7 +2,6 @@ namespace WpfPLBatchSep
 {
     using AspenTech.AspenPlus.Infrastructure;
     using AspenTech.AspenPlus.MMControls;
-    using AspenTech.Engineering.GridControls;
     using AspenTech.AspenCxs;
     using System;
     using System.Diagnostics.CodeAnalysis;
@@ -10,7 +9,6 @@ namespace WpfPLBatchSep
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using WpfPlotwizard;
 
     public partial class Custom : IRibbonPlotWizardType
     {
@@ -406,10 +404,10 @@ namespace WpfPLBatchSep
             window.Cursor = Cursors.Arrow;
             try
             {
-                window._ShowInTaskbar = true;
+                window.ShowInTaskbar = true;
                 // Manual sizing, together with the 400 minimum width, keeps the window from
                 // resizing to its content.
-                window._SizeToContent = SizeToContent.Manual;
+                window.SizeToContent = SizeToContent.Manual;
                 window.ShowDialog();
             }
             catch (Exception ex)

@@ -3,19 +3,18 @@ namespace WpfPLBatchSep
     using AspenTech.AspenCxs;
     using AspenTech.AspenPlus.Happ;
     using AspenTech.AspenPlus.Infrastructure;
-    using AspenTech.AspenPlus.Infrastructure.SystemEnvironment;
+    using static AspenTech.AspenPlus.Infrastructure.SystemEnvironment;
     using AspenTech.AspenPlus.Localization;
     using AspenTech.AspenPlus.MMControls;
     using AspenTech.Engineering.GridControls;
-    using WpfPlotWizardsHelper.Common;
     using Microsoft.Practices.Composite.Logging;
     using System;
+    using System.Collections.Generic;
     using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using WpfPLControls;
     using MessageBox = System.Windows.MessageBox;
 
     public partial class Custom : UserControl, IRibbonPlotWizardType
@@ -264,6 +263,27 @@ namespace WpfPLBatchSep
                 CurveList.IsCheckAll = false;
                 CurveList.SetCurves(childIds.ToArray());
             }
+        }
+
+        /// <summary>
+        /// The ids of the block's feeds, read like the component ids in InitCurveList; empty when
+        /// there is no CxsNode or the block has no feed.
+        /// </summary>
+        private List<string> GetListofFeedNames()
+        {
+            var feedNames = new List<string>();
+            var nodeCxsCurrent = _nodeCxs as CxsNode;
+            if (nodeCxsCurrent == null)
+            {
+                return feedNames;
+            }
+            _pathTofeedStages = nodeCxsCurrent.Path + ".Input.FEED_STAGE";
+            object vFeeds = nodeCxsCurrent.Case.BatchGet(_pathTofeedStages, "child_ids");
+            if (vFeeds != null)
+            {
+                feedNames = vFeeds.ToString().Split().Where(x => !String.IsNullOrWhiteSpace(x)).ToList();
+            }
+            return feedNames;
         }
 
         /// <summary>

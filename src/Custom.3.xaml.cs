@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media;
-using WpfPlotWizardsHelper;
 using /* global */ AspenTech.AspenPlus.Infrastructure;
 using System.IO;
 using System.Runtime.Serialization.Json;

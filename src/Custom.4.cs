@@ -1,9 +1,7 @@
 using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Infrastructure;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
-using AspenTech.AspenPlus.MMControls;
 using AspenTech.Engineering.GridControls;
-using AspenTech.WpfControls.Engineering;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,16 +5,10 @@ using System.Windows.Controls;
 using System.IO;
 using System.Windows.Threading;
 using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.Infrastructure.Utilities;
 using AspenTech.Engineering.GridControls.EventArgs;
 
-using AspenTech.Engineering.GridControls;
 using AspenTech.AspenCxs;
-using ASCONTROLLib;
-using WpfControls.Engineering;
-using AspenCOM=AspenTech.AspenPlus.Infrastructure.AspenCOM.AspenCOM;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
-using AspenTech.AspenPlus.Infrastructure.Common;
 
 namespace WpfPLBatchSep
 {

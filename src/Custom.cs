@@ -13,11 +13,9 @@ using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.Infrastructure;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
-using AspenTech.AspenPlus.MMControls;
 using AspenTech.Engineering.GridControls;
 using Microsoft.Win32;
 using WpfPlotwizard;
-using WpfPLControls;
 using Image = System.Drawing.Image;
 
 namespace WpfPLBatchSep

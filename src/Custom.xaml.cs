@@ -1,4 +1,3 @@
-using AspenTech.AspenPlus;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.Infrastructure;
 using AspenTech.Engineering.GridControls;
@@ -10,10 +9,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using WpfPlotwizard;
 using PLResource = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources;
-using AspenTech.AspenCxs;
-using AspenTech.WpfControls;
 using WpfPLControls;
 using AspenTech.AspenPlus.MMControls;
 using AspenTech.Engineering.GridControls.EventArgs;
@@ -268,6 +264,47 @@ namespace WpfPLBatchSep
         #region OK and Cancel
 
         /// <summary>
+        /// Keeps the checked phase and basis and the selected curves for GetTimeConfig. Rows of
+        /// _varNames are the basis and columns the phase, in the order of the radio button lists.
+        /// </summary>
+        public void UpdateWizardData()
+        {
+            int iPhase = -1;
+            string sPhase = string.Empty;
+            for (int k = 0; k < _phaseRadBtnList.Count; ++k)
+            {
+                if (_phaseRadBtnList[k].IsChecked == true)
+                {
+                    iPhase = k;
+                    sPhase = _strTitle[k];
+                    break;
+                }
+            }
+            _sTitle = sPhase;
+
+            int iBase = -1;
+            string sBase = string.Empty;
+            for (int k = 0; k < _basisRadBtnList.Count; ++k)
+            {
+                if (_basisRadBtnList[k].IsChecked == true)
+                {
+                    iBase = k;
+                    sBase = _strTBasis[k];
+                    break;
+                }
+            }
+            _sTitleID = sBase;
+
+            string sVName = _varNames[iBase, iPhase];
+            if (sVName != "")
+            {
+                _VarName = sVName;
+                _selectedCurves.Clear();
+                _selectedCurves.AddRange(CurveList.GetSelectedCurves());
+            }
+        }
+
+        /// <summary>
         /// The wizard data is updated before the config is captured, and both happen before the
         /// form closes, so the caller reads current values.
         /// </summary>
@@ -344,7 +381,7 @@ namespace WpfPLBatchSep
 
         /// <summary>
         /// Removing an item also makes its source rows visible again, matched through
-        /// LocalSystemTag, so they can be re-added.
+        /// dataGridrowTag, so they can be re-added.
         /// </summary>
         private void RemoveButton_Click(object sender, RoutedEventArgs e)
         {
@@ -356,7 +393,7 @@ namespace WpfPLBatchSep
 
             //here we make the local system variables visible in the 'variables datagrid' so that they can be added again.
             foreach (Selected_variablelist item in selectedItems)
-                foreach (DataRow dataRow in gcVariables.DataSource.Rows.Where((DataRow j) => j.Tag.Equals(item.LocalSystemTag)))
+                foreach (DataRow dataRow in gcVariables.DataSource.Rows.Where((DataRow j) => j.Tag.Equals(item.dataGridrowTag)))
                     dataRow.Visibility = Visibility.Visible;
 
             //reset selected variables data grid

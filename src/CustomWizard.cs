@@ -8,21 +8,10 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.ComponentModel;
 
-using AspenTech.WpfPlotWizardsHelper.CxsDataDefinitions;
 using System.Windows.Threading;
 
-using WpfPlotWizardsHelper;
-using AspenTech.AspenPlus.Exceptions;
-using AspenTech.WpfControls.Engineering.Msgbox;
-using AspenTech.WpfControls.Engineering.PlotWizards;
 using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.MMControls.RadControls;
 using AspenTech.Engineering.GridControls;
-using AspenTech.Engineering.GridControls.DataViews.ExtendedData;
-using AspenTech.Engineering.GridControls.TypeStores;
-using AspenTech.Engineering.GridControls.Utilities;
-using AspenTech.AspenPlus.Localization;
-using AspenTech.AspenPlus.Localization.Model;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using AspenTech.AspenCxs;
 
@@ -509,6 +498,24 @@ namespace WpfPLBatchSep
         #endregion
 
         #region Initialization and Loading
+        private bool _contentLoaded;
+        internal Custom Dlg_UserControl;
+        internal Grid userControl_Grid1;
+        internal ColumnDefinition colZero, colOne, colTwo, colThree, colFour, colFive;
+        internal RadioButton radBtnVapor, radBtnLiquid, radBtn1stLiquid, radBtn2ndLiquid, radBtnMole, radBtnMass;
+        internal Label Location, ID, lbl_Stages, lbl_receiver, lbl_FeedNames;
+        internal TreeView CategoriesTreeView;
+        internal TreeViewItem PotTVI, CondenserTVI, SecondCondenserTVI, RefluxDrumTVI, StageTVI, DistillateReceiversTVI,
+            SideDrawReceiverTVI, JacketHeatingTVI, JacketCoolingTVI, CoilsHeatingTVI, CoilsCoolingTVI, ExchangerHeatingTVI,
+            ExchangerCoolingTVI, RefluxSplitterTVI, FeedsTVI;
+        internal GridControl gcObjects, gcVariables;
+        internal DataGrid ObjectsDataGrid, AllVariablesDataGrid, SelectedVariablesDataGrid;
+        internal StackPanel Stk_ID;
+        internal CheckBox chkStages;
+        internal ComboBox CB_Stages, CB_Receiver, CB_SideDrawReceiver, CB_FeedNames;
+        internal Button AddButton, RemoveButton, DoneButton;
+        internal WpfPLControls.CurvesSelectorControl CurveList;
+
         /// <summary>
         /// Builds the visual tree in code; the _contentLoaded guard makes a second call do nothing.
         /// </summary>

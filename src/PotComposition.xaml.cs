@@ -6,17 +6,15 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using BelneLia.AspenCxs;
-using BelneLia.AspenPlus.Happ;
-using BelneLia.AspenPlus.Localization;
-using BelneLia.AspenPlus.Localization.WpfPlotWizards;
-using BelneLia.AspenPlus.Infrastructure;
+using AspenTech.AspenCxs;
+using AspenTech.AspenPlus.Localization;
+using AspenTech.AspenPlus.Localization.WpfPlotWizards;
+using AspenTech.AspenPlus.Infrastructure;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using WpfPlotwizard;
 using Microsoft.Practices.Composite.Logging;
-using BelneLia.WpfControls.Engineering;
-using BelneLia.AspenPlus.MMControls;
+using AspenTech.AspenPlus.MMControls;
 
 
 namespace WpfPLBatchSep
@@ -30,8 +28,8 @@ namespace WpfPLBatchSep
 		#region "Private Data Members"
 
         private readonly PlotwizardHelper _help = new PlotwizardHelper(@"plotwiz.chm", 11);
-        private BelneLia.AspenPlus.Happ.IHNode _context;
-        private BelneLia.AspenPlus.Happ.IHWizardPlot _wizardPlot;
+        private AspenTech.AspenPlus.Happ.IHNode _context;
+        private AspenTech.AspenPlus.Happ.IHWizardPlot _wizardPlot;
         private string _currentConfigValue = string.Empty;
         private string _plotName;
         private object _nodeCxs;
@@ -169,7 +167,7 @@ namespace WpfPLBatchSep
         object IRibbonPlotWizardType.WizardPlot
         {
 			get	{ return _wizardPlot; }
-            set { _wizardPlot = value as BelneLia.AspenPlus.Happ.IHWizardPlot; }
+            set { _wizardPlot = value as AspenTech.AspenPlus.Happ.IHWizardPlot; }
         }
 
         object IRibbonPlotWizardType.CxsNode
@@ -464,8 +462,8 @@ namespace WpfPLBatchSep
 				return;
 			}
 			
-            _context = HNode as BelneLia.AspenPlus.Happ.IHNode;
-			_wizardPlot = HWizardPlot as BelneLia.AspenPlus.Happ.IHWizardPlot;
+            _context = HNode as AspenTech.AspenPlus.Happ.IHNode;
+			_wizardPlot = HWizardPlot as AspenTech.AspenPlus.Happ.IHWizardPlot;
             
             #region "Radio buttons states"
             int iNStage;

@@ -1,7 +1,6 @@
 using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.MMControls;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using WpfPlotwizard;
 

@@ -20,7 +20,6 @@ using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Localization;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using AspenTech.AspenPlus.MMControls;
-using cxsWrap = AspenTech.AspenCxs;
 
 #endregion
 

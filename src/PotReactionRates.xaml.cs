@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.MMControls;
-using WpfPlotwizard;
 using AspenTech.AspenPlus.Infrastructure;
 using System.Collections.Generic;
 using AspenTech.AspenCxs;

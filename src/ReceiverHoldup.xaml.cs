@@ -1,7 +1,7 @@
 using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.Infrastructure.SystemEnvironment;
+using static AspenTech.AspenPlus.Infrastructure.SystemEnvironment;
 using AspenTech.AspenPlus.Localization;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using AspenTech.AspenPlus.MMControls;

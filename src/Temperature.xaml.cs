@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using AspenTech.AspenCxs;
 using AspenTech.AspenPlus.Happ;
 using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.Localization;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using WpfPlotwizard;
 using Image = System.Drawing.Image;
