@@ -22,7 +22,7 @@ namespace WpfPLBatchSep
 		/// </summary>
 		private static string[] supportedTypes = { "Pot Temperature", "Pot Pressure", "Pot Composition", "Receiver Composition",
 			"Pot Holdup", "Receiver Holdup", "Pot Duty", "Pot Reaction Rates", "Temperature Profile", "Pressure Profile",
-			"Composition Profile", "Custommm" };
+			"Composition Profile", "Custom" };
 		private Assembly _asm = null;
 		/// <summary>
 		/// Static, so every manager instance shares this list; Initialize clears and refills it, so
