@@ -444,6 +444,9 @@ namespace WpfPLBatchSep
 			}
 
 			_context = HNode as IHNode;
+			// The "Data" node's first attribute value is the control context, which holds the
+			// block's units and per-stage values.
+			_mvarControlContext = _context.FindNode("Data").AttributeValue[0];
 			_wizardPlot = HWizardPlot as IHWizardPlot;
 
 			_bHasInputDialog = false;
