@@ -352,8 +352,8 @@ namespace WpfPLBatchSep
                         {
                             allVariables_table.Rows[i].Visibility = Visibility.Visible;
                         }
-                        else if (allVariables_table.Rows[i].Tag.ToString() == "(Liquid 1 mass fraction)" ||
-                            allVariables_table.Rows[i].Tag.ToString() == "(Liquid 1 mole fraction)")
+                        else if (allVariables_table.Rows[i].Tag.ToString() == "(Liquid 1 mass fractions)" ||
+                            allVariables_table.Rows[i].Tag.ToString() == "(Liquid 1 mole fractions)")
                         {
                             allVariables_table.Rows[i].Visibility = Visibility.Visible;
                             if (allVariables_table.Rows[i].GroupingRowsCount > 0)

@@ -26,6 +26,7 @@ namespace WpfPLBatchSep
         /// </summary>
         private string GetTimeConfig()
         {
+            s_datagridList.Clear();
             String _sConfig = String.Empty;
             string _sVarPath = string.Empty;
             string _sYaxisName = string.Empty;
@@ -57,10 +58,9 @@ namespace WpfPLBatchSep
                     sComponentsList = childID.ToString().Split(new char[] { }).Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
                 }
             }
-            // This is a list of pairs, not a dictionary, because display names repeat. VMoleF
-            // appears for both "X1" and "Y". Boilup and vapor flow rates share "FMVOUT" and
-            // "FVOUT". A selection whose name matches more than one entry is emitted once per
-            // match.
+            // This is a list of pairs, not a dictionary, because codes repeat: boilup and vapor
+            // flow rates share "FMVOUT" and "FVOUT". A selection whose name matches more than one
+            // entry is emitted once per match.
             List<KeyValuePair<String, String>> vars_map = new List<KeyValuePair<String, String>>();
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_Temperature, "T"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_Pressure, "P"));
@@ -72,7 +72,7 @@ namespace WpfPLBatchSep
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_L2MassF, "XM2"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_VMassF, "YM"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_LMoleF, "X"));
-            vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_VMoleF, "X1"));
+            vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_L1MoleF, "X1"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_L2MoleF, "X2"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_VMoleF, "Y"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_VaporMass, "MMV"));
@@ -136,8 +136,8 @@ namespace WpfPLBatchSep
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_MoleFlow, "F"));
             vars_map.Add(new KeyValuePair<string, string>(WpfPLBatchSepResources.CustomPlot_Vars_VolumeFlow, "FV"));
             // This pass turns each selected path into the bare variable name used for lookup in
-            // vars_map. It appends to s_datagridList, which is a field, so entries from an earlier
-            // call stay in front of this call's entries.
+            // vars_map. s_datagridList was emptied at the start, so its entries follow the grid's
+            // rows from index 0.
             for (int i = 0; i < SelectedVariablesDataGrid.Items.Count; i++)
             {
                 string sTempSelectedVariables = ((Selected_variablelist)SelectedVariablesDataGrid.Items[i]).SelectedVariables;

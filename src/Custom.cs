@@ -601,7 +601,7 @@ namespace WpfPLBatchSep
                     CxsNode node1 = _nodeCxs as CxsNode;
                     string val1 = null;
                     CxsCase t1 = node1.Case;
-                    string path1 = node1.Path + ".Input.CH_STEAMLIMT";
+                    string path1 = node1.Path + ".Input.XH_STEAMLIMT";
                     if (t1?.BatchGet(path1, "value") != null)
                     {
                         val1 = (string)t1.BatchGet(path1, "value");
@@ -609,7 +609,7 @@ namespace WpfPLBatchSep
 
                     for (int i = 0; i <= lastRowCount; i++)
                     {
-                        // CH_STEAMLIMT is read once before the loop; when it is neither "HEAT" nor
+                        // XH_STEAMLIMT is read once before the loop; when it is neither "HEAT" nor
                         // "DUTY", or missing, no row is collapsed for steam heating.
                         if (val1 == "HEAT")
                         {

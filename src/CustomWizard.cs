@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Shapes;
@@ -544,18 +545,18 @@ namespace WpfPLBatchSep
             userControl_Grid1.ColumnDefinitions.Add(colFive);
             Content = userControl_Grid1;
 
-            radBtnVapor = new RadioButton { Name = "radBtnVapor" };
-            radBtnLiquid = new RadioButton { Name = "radBtnLiquid" };
-            radBtn1stLiquid = new RadioButton { Name = "radBtn1stLiquid" };
-            radBtn2ndLiquid = new RadioButton { Name = "radBtn2ndLiquid" };
+            radBtnVapor = new RadioButton { Name = "radBtnVapor", Content = WpfPLBatchSepResources.Vapor };
+            radBtnLiquid = new RadioButton { Name = "radBtnLiquid", Content = WpfPLBatchSepResources.Liquid };
+            radBtn1stLiquid = new RadioButton { Name = "radBtn1stLiquid", Content = WpfPLBatchSepResources.FirstLiquid };
+            radBtn2ndLiquid = new RadioButton { Name = "radBtn2ndLiquid", Content = WpfPLBatchSepResources.SecondLiquid };
             var phasePanel = new StackPanel();
             phasePanel.Children.Add(radBtnVapor);
             phasePanel.Children.Add(radBtnLiquid);
             phasePanel.Children.Add(radBtn1stLiquid);
             phasePanel.Children.Add(radBtn2ndLiquid);
 
-            radBtnMole = new RadioButton { Name = "radBtnMole" };
-            radBtnMass = new RadioButton { Name = "radBtnMass" };
+            radBtnMole = new RadioButton { Name = "radBtnMole", Content = WpfPLBatchSepResources.Mole };
+            radBtnMass = new RadioButton { Name = "radBtnMass", Content = WpfPLBatchSepResources.Mass };
             var basisPanel = new StackPanel();
             basisPanel.Children.Add(radBtnMole);
             basisPanel.Children.Add(radBtnMass);
@@ -565,21 +566,21 @@ namespace WpfPLBatchSep
 
             CategoriesTreeView = new TreeView { Name = "CategoriesTreeView" };
             CategoriesTreeView.SelectedItemChanged += CategoriesTreeView_SelectedItemChanged;
-            PotTVI = new TreeViewItem { Name = "PotTVI" };
-            CondenserTVI = new TreeViewItem { Name = "CondenserTVI" };
-            SecondCondenserTVI = new TreeViewItem { Name = "SecondCondenserTVI" };
-            RefluxDrumTVI = new TreeViewItem { Name = "RefluxDrumTVI" };
-            StageTVI = new TreeViewItem { Name = "StageTVI" };
-            DistillateReceiversTVI = new TreeViewItem { Name = "DistillateReceiversTVI" };
-            SideDrawReceiverTVI = new TreeViewItem { Name = "SideDrawReceiverTVI" };
-            JacketHeatingTVI = new TreeViewItem { Name = "JacketHeatingTVI" };
-            JacketCoolingTVI = new TreeViewItem { Name = "JacketCoolingTVI" };
-            CoilsHeatingTVI = new TreeViewItem { Name = "CoilsHeatingTVI" };
-            CoilsCoolingTVI = new TreeViewItem { Name = "CoilsCoolingTVI" };
-            ExchangerHeatingTVI = new TreeViewItem { Name = "ExchangerHeatingTVI" };
-            ExchangerCoolingTVI = new TreeViewItem { Name = "ExchangerCoolingTVI" };
-            RefluxSplitterTVI = new TreeViewItem { Name = "RefluxSplitterTVI" };
-            FeedsTVI = new TreeViewItem { Name = "FeedsTVI" };
+            PotTVI = new TreeViewItem { Name = "PotTVI", Header = "Pot" };
+            CondenserTVI = new TreeViewItem { Name = "CondenserTVI", Header = WpfPLBatchSepResources.Condenser };
+            SecondCondenserTVI = new TreeViewItem { Name = "SecondCondenserTVI", Header = WpfPLBatchSepResources.SecondCondenser };
+            RefluxDrumTVI = new TreeViewItem { Name = "RefluxDrumTVI", Header = WpfPLBatchSepResources.RefluxDrum };
+            StageTVI = new TreeViewItem { Name = "StageTVI", Header = WpfPLBatchSepResources.Stage };
+            DistillateReceiversTVI = new TreeViewItem { Name = "DistillateReceiversTVI", Header = WpfPLBatchSepResources.DistillateReceiver };
+            SideDrawReceiverTVI = new TreeViewItem { Name = "SideDrawReceiverTVI", Header = WpfPLBatchSepResources.SideDrawReceiver };
+            JacketHeatingTVI = new TreeViewItem { Name = "JacketHeatingTVI", Header = WpfPLBatchSepResources.JacketHeating };
+            JacketCoolingTVI = new TreeViewItem { Name = "JacketCoolingTVI", Header = WpfPLBatchSepResources.JacketCooling };
+            CoilsHeatingTVI = new TreeViewItem { Name = "CoilsHeatingTVI", Header = WpfPLBatchSepResources.CoilsHeating };
+            CoilsCoolingTVI = new TreeViewItem { Name = "CoilsCoolingTVI", Header = WpfPLBatchSepResources.CoilsCooling };
+            ExchangerHeatingTVI = new TreeViewItem { Name = "ExchangerHeatingTVI", Header = WpfPLBatchSepResources.ExchangerHeating };
+            ExchangerCoolingTVI = new TreeViewItem { Name = "ExchangerCoolingTVI", Header = WpfPLBatchSepResources.ExchangerCooling };
+            RefluxSplitterTVI = new TreeViewItem { Name = "RefluxSplitterTVI", Header = WpfPLBatchSepResources.RefluxSplitter };
+            FeedsTVI = new TreeViewItem { Name = "FeedsTVI", Header = WpfPLBatchSepResources.Feeds };
             foreach (var categoryNode in new[] { PotTVI, CondenserTVI, SecondCondenserTVI, RefluxDrumTVI, StageTVI,
                                                  DistillateReceiversTVI, SideDrawReceiverTVI, JacketHeatingTVI, JacketCoolingTVI,
                                                  CoilsHeatingTVI, CoilsCoolingTVI, ExchangerHeatingTVI, ExchangerCoolingTVI,
@@ -595,19 +596,21 @@ namespace WpfPLBatchSep
             ObjectsDataGrid.SelectionChanged += ObjectsDataGrid_SelectionChanged;
 
             Stk_ID = new StackPanel { Name = "Stk_ID" };
-            chkStages = new CheckBox { Name = "chkStages" };
-            lbl_Stages = new Label { Name = "lbl_Stages" };
+            chkStages = new CheckBox { Name = "chkStages", Content = "All stages" };
+            chkStages.SetBinding(CheckBox.IsCheckedProperty, new Binding("IsAllStagesChecked"));
+            lbl_Stages = new Label { Name = "lbl_Stages", Content = WpfPLBatchSepResources.Stage };
             CB_Stages = new ComboBox { Name = "CB_Stages" };
+            CB_Stages.SetBinding(IsEnabledProperty, new Binding("IsCBStagesEnabled"));
             CB_Stages.SelectionChanged += StagesComboBox_SelectionChanged;
             CB_Stages.DropDownClosed += CB_Stages_DropDownClosed;
-            lbl_receiver = new Label { Name = "lbl_receiver" };
+            lbl_receiver = new Label { Name = "lbl_receiver", Content = WpfPLBatchSepResources.DistillateReceiver };
             CB_Receiver = new ComboBox { Name = "CB_Receiver" };
             CB_Receiver.SelectionChanged += ReceiverComboBox_SelectionChanged;
             CB_Receiver.DropDownClosed += CB_Receiver_DropDownClosed;
             CB_SideDrawReceiver = new ComboBox { Name = "CB_SideDrawReceiver" };
             CB_SideDrawReceiver.SelectionChanged += SideDrawReceiverComboBox_SelectionChanged;
             CB_SideDrawReceiver.DropDownClosed += CB_SideDrawReceiver_DropDownClosed;
-            lbl_FeedNames = new Label { Name = "lbl_FeedNames" };
+            lbl_FeedNames = new Label { Name = "lbl_FeedNames", Content = WpfPLBatchSepResources.Feeds };
             CB_FeedNames = new ComboBox { Name = "CB_FeedNames" };
             CB_FeedNames.DropDownClosed += CB_FeedNames_DropDownClosed;
             Stk_ID.Children.Add(chkStages);
@@ -629,9 +632,9 @@ namespace WpfPLBatchSep
             allVariablesCellStyle.Setters.Add(new EventSetter(UIElement.MouseDownEvent, new MouseButtonEventHandler(AllVariablesDataGridCell_MouseDown)));
             AllVariablesDataGrid.CellStyle = allVariablesCellStyle;
 
-            AddButton = new Button { Name = "AddButton" };
+            AddButton = new Button { Name = "AddButton", Content = "Add" };
             AddButton.Click += AddButton_Click;
-            RemoveButton = new Button { Name = "RemoveButton" };
+            RemoveButton = new Button { Name = "RemoveButton", Content = "Remove" };
             RemoveButton.Click += RemoveButton_Click;
 
             SelectedVariablesDataGrid = new DataGrid { Name = "SelectedVariablesDataGrid" };
@@ -641,7 +644,7 @@ namespace WpfPLBatchSep
             selectedVariablesCellStyle.Setters.Add(new EventSetter(UIElement.MouseDownEvent, new MouseButtonEventHandler(SelectedVariablesDataGridCell_MouseDown)));
             SelectedVariablesDataGrid.CellStyle = selectedVariablesCellStyle;
 
-            DoneButton = new Button { Name = "DoneButton" };
+            DoneButton = new Button { Name = "DoneButton", Content = "Done" };
             DoneButton.Click += DoneButton_Click;
 
             CurveList = new WpfPLControls.CurvesSelectorControl { Name = "CurveList" };
