@@ -1,5 +1,5 @@
-// Stand-in for the host's logging: the logger facade of the composite application library and the
-// host's SystemEnvironment, whose logger appends to a file.
+// Stand-in for the host's logging: the logger facade it logs through and its SystemEnvironment,
+// whose logger appends to a file.
 using System;
 using System.IO;
 using Microsoft.Practices.Composite.Logging;
