@@ -24,9 +24,9 @@ namespace WpfPLBatchSep.Example
             HNode block = BuildBlockNode();
             object wizardPlot = new CHWizardPlotClass();
 
-            Type moduleType = Assembly.Load("WpfPLBatchSep").GetTypes()
-                .First(type => type.GetCustomAttribute<RibbonPlotWizardMgrAttribute>() != null);
-            Type managerType = moduleType.GetCustomAttribute<RibbonPlotWizardMgrAttribute>().ManagerType;
+            Type managerType = Assembly.Load("WpfPLBatchSep").GetTypes()
+                .Select(type => type.GetCustomAttribute<RibbonPlotWizardMgrAttribute>())
+                .First(attribute => attribute != null).ManagerType;
             var manager = (IRibbonPlotWizardMgr)Activator.CreateInstance(managerType);
             manager.SetContext(block, ref wizardPlot);
             var tagIds = new List<string>();
