@@ -1,5 +1,5 @@
 // Stand-in for the host's logging: the logger facade it logs through and its SystemEnvironment,
-// whose logger appends to a file.
+// whose logger appends to a file; also the host's message box button and image enums.
 using System;
 using System.IO;
 using Microsoft.Practices.Composite.Logging;
