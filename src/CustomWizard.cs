@@ -14,6 +14,7 @@ using System.Windows.Threading;
 using AspenTech.AspenPlus.Infrastructure;
 using AspenTech.Engineering.GridControls;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
+using AspenTech.AspenPlus.MMControls;
 using AspenTech.AspenCxs;
 
 namespace WpfPLBatchSep
@@ -646,6 +647,7 @@ namespace WpfPLBatchSep
 
             DoneButton = new Button { Name = "DoneButton", Content = "Done" };
             DoneButton.Click += DoneButton_Click;
+            var okCancelControl = new MMOkCancelControl { OKCommand = OKCommand, CancelCommand = CancelCommand };
 
             CurveList = new WpfPLControls.CurvesSelectorControl { Name = "CurveList" };
 
@@ -653,7 +655,7 @@ namespace WpfPLBatchSep
             AddToColumn(1, gcObjects, ObjectsDataGrid);
             AddToColumn(2, Stk_ID, gcVariables, AllVariablesDataGrid);
             AddToColumn(3, AddButton, RemoveButton);
-            AddToColumn(4, SelectedVariablesDataGrid, DoneButton);
+            AddToColumn(4, SelectedVariablesDataGrid, DoneButton, okCancelControl);
             AddToColumn(5, CurveList);
         }
         #endregion
