@@ -310,7 +310,6 @@ namespace WpfPLBatchSep
 
                 // Prefixes are removed in order, so e.g. "Top.appModelV8.Blocks.B1" becomes "B1";
                 // the same text anywhere else in the path is removed as well.
-                path = path.TrimEnd('.');
                 try
                 {
                     List<string> REMOVETEXT = new List<string>();
@@ -321,7 +320,7 @@ namespace WpfPLBatchSep
                     foreach (string s in REMOVETEXT)
                         path = path.Replace(s, "");
 
-                    sMid = path;
+                    sMid = path.TrimEnd('.');
                 }
                 catch
                 {

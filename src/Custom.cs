@@ -446,8 +446,7 @@ namespace WpfPLBatchSep
             {
                 CxsCase t = node.Case;
                 string path = node.Path;
-                // A trailing dot is trimmed first so the ID does not end with a separator.
-                path = path.TrimEnd(new char[] { '.' });
+                // A trailing dot is trimmed after the prefixes are removed so the ID does not end with a separator.
                 try
                 {
                     List<string> paths = new List<string>();
@@ -459,7 +458,7 @@ namespace WpfPLBatchSep
                     {
                         path = path.Replace(pth, "");
                     }
-                    sBlockID = path;
+                    sBlockID = path.TrimEnd(new char[] { '.' });
                 }
                 catch
                 {

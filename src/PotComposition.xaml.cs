@@ -280,11 +280,9 @@ namespace WpfPLBatchSep
             {
                 CxsCase cxsCase = nodeCxs.Case;
                 string sPath = nodeCxs.Path;
-                // The path is reduced to the block ID by trimming a trailing dot and removing the
-                // fixed tree prefixes. The replacements run in list order, and each one removes
+                // The path is reduced to the block ID by removing the fixed tree prefixes and then
+                // trimming a trailing dot. The replacements run in list order, and each one removes
                 // every occurrence of its prefix.
-                sPath = sPath.TrimEnd('.');
-
                 try
                 {
                     List<string> sRep = new List<string>();
@@ -296,7 +294,7 @@ namespace WpfPLBatchSep
                     {
                         sPath = sPath.Replace(sR, "");
                     }
-                    sID = sPath;
+                    sID = sPath.TrimEnd('.');
                 }
                 catch 
                 {                   

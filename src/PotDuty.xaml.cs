@@ -231,9 +231,8 @@ namespace WpfPLBatchSep
             {
                 CxsCase cxcase = node.Case;
                 path = node.Path;
-                // Trailing dots are dropped before the prefixes are removed, so
+                // Trailing dots are dropped after the prefixes are removed, so
                 // "Top.appModelV8.Blocks.B1." gives "B1".
-                path = path.TrimEnd(new char[] { '.' });
                 try
                 {
                     var remove_list = new System.Collections.Generic.List<string>();
@@ -247,7 +246,7 @@ namespace WpfPLBatchSep
                     {
                         path = path.Replace(rm,"");
                     }
-                    blockID = path;
+                    blockID = path.TrimEnd(new char[] { '.' });
                 }
                 catch { }
 

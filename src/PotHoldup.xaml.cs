@@ -276,10 +276,9 @@ namespace WpfPLBatchSep
             {
                 var _case = nodeCxs.Case;
                 string NPath = nodeCxs.Path;
-                // The trailing dot is trimmed first so the prefix stripping below leaves a bare
-                // block name. Each prefix is removed wherever it occurs, not only at the start of
+                // The trailing dot is trimmed after the prefix stripping below, so a path ending in
+                // "Data." still leaves a bare block name. Each prefix is removed wherever it occurs, not only at the start of
                 // the path.
-                NPath = NPath.TrimEnd('.');
                 try
                 {
                     List<string> sListVarNames= new List<string>();
@@ -291,7 +290,7 @@ namespace WpfPLBatchSep
                     {
                         NPath= NPath.Replace(sVarName, "");
                     }
-                    sID = NPath;
+                    sID = NPath.TrimEnd('.');
                 }
                 catch
                 {

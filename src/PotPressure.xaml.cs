@@ -253,7 +253,6 @@ namespace WpfPLBatchSep
                 string path = nCXS.Path;
                 // Drops trailing dots so the id has no dot left at its end after the prefixes are
                 // removed.
-                path = path.TrimEnd('.');
                 try
                 {
                     // Strips the fixed tree prefixes so that, for example,
@@ -266,7 +265,7 @@ namespace WpfPLBatchSep
                         path = path.Replace(item, "");
                     }
 
-                    id = path;
+                    id = path.TrimEnd('.');
                 }
                 catch { }
             }

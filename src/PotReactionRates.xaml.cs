@@ -261,7 +261,6 @@ namespace WpfPLBatchSep
                 // "Top.appModelV8.Blocks.B1." becomes "B1". Replace removes every occurrence, not
                 // only the leading one, so a block name containing one of these strings would be
                 // cut too.
-                path = path.TrimEnd('.');
                 try
                 {
                     //remove following strings from path
@@ -275,7 +274,7 @@ namespace WpfPLBatchSep
                     {
                         path = path.Replace(sstr, "");
                     }
-                    ID = path;
+                    ID = path.TrimEnd('.');
                 }
                 catch { }
             }

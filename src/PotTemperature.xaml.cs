@@ -255,9 +255,8 @@ namespace WpfPLBatchSep
 			if (_nodeCxs is CxsNode cxsNode)
 			{
 				string path = cxsNode.Path;
-				// Trims trailing dots before the prefixes are removed, so
+				// Trims trailing dots after the prefixes are removed, so
 				// "Top.appModelV8.Blocks.B1." becomes "B1".
-				path = path.TrimEnd('.');
 				try
 				{
 					List<string> list = new List<string>();
@@ -271,7 +270,7 @@ namespace WpfPLBatchSep
 						// name that contains one of these segments is shortened as well.
 						path = path.Replace(item, "");
 					}
-					result = path;
+					result = path.TrimEnd('.');
 				}
 				catch
 				{

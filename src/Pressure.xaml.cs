@@ -265,7 +265,6 @@ namespace WpfPLBatchSep
 				// Known tree prefixes are removed, so the remaining path is used as the block ID.
 				// Because Replace removes every match, a block name that contains one of these
 				// strings is also cut.
-				nodeO_path = nodeO_path.TrimEnd('.');
 				try
 				{
 					List<string> okey = new List<string>();
@@ -277,7 +276,7 @@ namespace WpfPLBatchSep
 					{
 						nodeO_path = nodeO_path.Replace(key, "");
 					}
-					sID = nodeO_path;
+					sID = nodeO_path.TrimEnd('.');
 				}
 				catch
 				{ }

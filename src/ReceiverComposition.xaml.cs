@@ -279,7 +279,6 @@ namespace WpfPLBatchSep
                 // This strips the model prefixes from the node path to leave the block ID. For
                 // example, "Top.appModelV8.Blocks.B1." becomes "B1". Replace removes these
                 // substrings anywhere in the path, not only at the start.
-                sPath = sPath.TrimEnd('.');
                 try
                 {
                     var sRemove = new List<string>()
@@ -293,7 +292,7 @@ namespace WpfPLBatchSep
                     {
                         sPath = sPath.Replace(s, "");
                     }
-                    sBlockID = sPath;
+                    sBlockID = sPath.TrimEnd('.');
                 }
                 catch
                 {

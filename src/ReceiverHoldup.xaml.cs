@@ -262,7 +262,6 @@ namespace WpfPLBatchSep
             {
                 CxsCase cxsCase = nodeCxs.Case;
                 string path = nodeCxs.Path;
-                path = path.TrimEnd('.');
                 try
                 {
                     List<string> pathStringCollection = new List<string>();
@@ -276,7 +275,7 @@ namespace WpfPLBatchSep
                         // name containing one of these fragments would be shortened too.
                         path = path.Replace(pathString, "");
                     }
-                    blockID = path;
+                    blockID = path.TrimEnd('.');
                 }
                 catch
                 {

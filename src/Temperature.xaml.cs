@@ -267,11 +267,9 @@ namespace WpfPLBatchSep
                 CxsNode cxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = cxsNode.Case;
                 string path = cxsNode.Path;
-                // Strips the trailing dot and the known path prefixes to leave the block id. For
-                // example, "Top.appModelV8.Blocks.B1." becomes "B1". Each prefix is removed
+                // Strips the known path prefixes and then the trailing dot to leave the block id.
+                // For example, "Top.appModelV8.Blocks.B1." becomes "B1". Each prefix is removed
                 // wherever it occurs, not only at the start.
-                path = path.TrimEnd(new char[] { '.' });
-
                 try
                 {
                     var list = new List<string>();
@@ -283,7 +281,7 @@ namespace WpfPLBatchSep
                     {
                         path = path.Replace(item, "");
                     }
-                    id = path;
+                    id = path.TrimEnd(new char[] { '.' });
                 }
                 catch
                 {

@@ -310,9 +310,7 @@ namespace WpfPLBatchSep
                 var _cases = sClickedNodeCxs.Case;
                 var _path = sClickedNodeCxs.Path;
                 // The path is reduced to a bare block ID by removing the known model prefixes. For
-                // example, "Top.appModelV8.Data.Blocks.B1." becomes "B1".
-                _path = _path.TrimEnd('.');
-
+                // example, "Top.appModelV8.Data.Blocks.B1." becomes "B1"; the trailing dot goes last.
                 try
                 {
                     List<string> sToRemove = new List<string>();
@@ -324,7 +322,7 @@ namespace WpfPLBatchSep
                     {
                         _path = _path.Replace(s, "");
                     }
-                    sBlockPath = _path;
+                    sBlockPath = _path.TrimEnd('.');
                 }
                 catch
                 {
