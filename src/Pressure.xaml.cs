@@ -465,7 +465,7 @@ namespace WpfPLBatchSep
 				Data_tempRetVals[i] = 0;
 			}
 
-			if (_mvarControlContext != null)
+			if (_mvarControlContext != null && nStage > 0)
 			{
 				// Current Units
 				if (_CurrentPresUnit == "")
@@ -475,8 +475,8 @@ namespace WpfPLBatchSep
 
 				// Index 0 holds the condenser, the last index holds the pot, and indexes 1 to
 				// nStage-2 hold stages 2 to nStage-1. With nStage = 5 the order is condenser,
-				// stage 2, stage 3, stage 4, pot. With nStage of 0 or 1 these writes run past the
-				// array, and with 1 the pot value overwrites the condenser.
+				// stage 2, stage 3, stage 4, pot. With no stages nothing is read; with one stage
+				// its only point is the pot.
 				Data_tempRetVals[0] = _mvarControlContext.Condenser.P.value(_CurrentPresUnit);
 				for (int j = 2; j < nStage; j++)
 				{

@@ -453,8 +453,8 @@ namespace WpfPLBatchSep
         /// <summary>
         /// Fills the plot with nStage points. Index 0 is the condenser, indices 1 to nStage-2 are
         /// stage(2) to stage(nStage-1), and the last index is the pot. For example, with nStage = 5
-        /// the points are condenser, stage 2, 3, 4, then pot. If nStage is 0, indexing
-        /// Temperature[0] throws once a control context is set.
+        /// the points are condenser, stage 2, 3, 4, then pot. If nStage is 0, the plot has no
+        /// points.
         /// </summary>
         public void UpdateWizardData()
         {
@@ -475,8 +475,8 @@ namespace WpfPLBatchSep
             }
 
             // With no control context, every point stays at 0.0 but the plot is still sized and
-            // filled.
-            if (_mvarControlContext != null)
+            // filled. With no stages there is no point to read.
+            if (_mvarControlContext != null && nStage > 0)
             {
                 dynamic dynHead = _mvarControlContext;
                 Temperature[0] = dynHead.Condenser.T.value(_currentTempUnit);

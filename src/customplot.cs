@@ -635,18 +635,21 @@ namespace WpfPLBatchSep
 					// component WATER give X("WATER"). The same key is resolved on the condenser,
 					// on every inner stage and on the pot.
 					string key = varName+"(\""+ compName + "\")";
-                    // Index 0 always holds the condenser value. nStage must be at least 2,
-                    // otherwise d[0] and d[nStage - 1] fall outside or overlap.
-                    d[0] = ((dynamic)_mvarControlContext).Condenser.resolve(key).value;
+                    // Index 0 always holds the condenser value. With no stages there is no
+                    // point to read.
+                    if (nStage > 0)
+                    {
+                        d[0] = ((dynamic)_mvarControlContext).Condenser.resolve(key).value;
 
-                    // Stage j maps to slot j - 1, so with nStage = 5 stages 2, 3 and 4 fill d[1]
-                    // to d[3]. Stage 1 and stage nStage are never resolved here because the
-                    // condenser and the pot take those two slots.
-                    for (int j = 2; j < nStage; j++)
-                        d[j - 1] = ((dynamic)_mvarControlContext).Stage(j).Resolve(key).value;
+                        // Stage j maps to slot j - 1, so with nStage = 5 stages 2, 3 and 4 fill d[1]
+                        // to d[3]. Stage 1 and stage nStage are never resolved here because the
+                        // condenser and the pot take those two slots.
+                        for (int j = 2; j < nStage; j++)
+                            d[j - 1] = ((dynamic)_mvarControlContext).Stage(j).Resolve(key).value;
 
-					// The pot value is written last, so it becomes the final point on the profile.
-					d[nStage - 1] = ((dynamic)_mvarControlContext).Pot.resolve(key).value;
+						// The pot value is written last, so it becomes the final point on the profile.
+						d[nStage - 1] = ((dynamic)_mvarControlContext).Pot.resolve(key).value;
+                    }
 
                     for (int j = 0; j < nStage; j++)
                     {
