@@ -467,15 +467,14 @@ namespace WpfPLBatchSep
                 }
             }
 
-            // These comparisons use the literal "Mole" and "Mass", while _strTBasis holds resource
-            // text. _VarName and the y-axis type are set only when the checked button's text
-            // equals one of these literals. Otherwise both keep their earlier values.
-            if (_sTitleID == "Mole")
+            // Basis is matched by its localized text, the same resource text _strTBasis holds.
+            // _VarName and the y-axis type keep their earlier values when no button is checked.
+            if (_sTitleID == WpfPLBatchSepResources.Mole)
             {
                 sYAxisType = sFracName;
                 _VarName = secsType;
             }
-            if (_sTitleID == "Mass")
+            if (_sTitleID == WpfPLBatchSepResources.Mass)
             {
                 sYAxisType = sYvarName;
                 _VarName = fracType;
