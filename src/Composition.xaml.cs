@@ -250,11 +250,12 @@ namespace WpfPLBatchSep
         #region SupportMethods
 
         /// <summary>
-        /// Buttons are only enabled here, never disabled, so enabled states from an earlier call
-        /// stay in place; SetControls disables all of them once at construction.
+        /// Every button is disabled first, so enabled states from an earlier call do not stay in
+        /// place; then the valid phases' buttons are enabled.
         /// </summary>
         private void SetFaseRadBtns(string ValidPhases)
         {
+            _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
 			switch (ValidPhases)
 			{
 				case "Vapor-Liquid":

@@ -376,11 +376,12 @@ namespace WpfPLBatchSep
 
         /// <summary>
         /// Indexes _phaseRadBtnList directly, so the list must already hold at least four buttons
-        /// for "Vapor-Liquid-Liquid" and three for "Vapor-Liquid-FreeWater". Buttons are only ever
-        /// enabled here, never disabled, so a previous call's state carries over.
+        /// for "Vapor-Liquid-Liquid" and three for "Vapor-Liquid-FreeWater". Every button is
+        /// disabled first, so a previous call's state does not carry over.
         /// </summary>
         private void SetFaseRadBtns(string ValidPhases)
         {
+            _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
             {
                 case "Vapor-Liquid":

@@ -216,11 +216,12 @@ namespace WpfPLBatchSep
 
         #region "Radio Button States"
         /// <summary>
-        /// Only enables buttons and never disables any except Vapor in the "NVapor-Liquid" case.
-        /// Buttons stay disabled only because SetControls disables them all at construction.
+        /// Disables every button, then enables the valid phases' buttons, so none stays enabled
+        /// from a block shown earlier.
         /// </summary>
         private void SetFaseRadBtns(string ValidPhases)
         {
+            _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
             {
                 // No vapor phase, so the Vapor button is greyed out.

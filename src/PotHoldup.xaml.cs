@@ -306,8 +306,8 @@ namespace WpfPLBatchSep
         /// <param name="ValidPhases"></param>
         private void SetFaseRadBtns(string ValidPhases)
         {
-            // Buttons are only ever enabled here, never disabled. The disabled state comes from
-            // SetControls at construction.
+            // Every button is disabled first, so none stays enabled from a block shown earlier.
+            _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
             {
                 case @"Vapor-Liquid":

@@ -244,11 +244,12 @@ namespace WpfPLBatchSep
 		}
 
         /// <summary>
-        /// Only enables buttons and never disables them. The constructor's call to SetControls is
-        /// what leaves all phase buttons disabled at the start.
+        /// Disables every phase button, then enables those of the block's valid phases, so a
+        /// block with fewer phases than the last one shown leaves no extra button enabled.
         /// </summary>
         private void SetFaseRadBtns(string ValidPhases)
         {
+            _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
             {
                 case "Vapor-Liquid":
