@@ -116,9 +116,11 @@ namespace WpfPLBatchSep
 			_asm = Assembly.GetExecutingAssembly();
 			// The resource name must match the embedded file's namespace and path, or the stream
 			// is null and construction fails.
-			StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Text.BatchSeppwr.txt"));
-			_lspwrTypes.Clear();
-			_pwrParser.ParsePwrFile(sr, ref _lspwrTypes);
+			using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Text.BatchSeppwr.txt")))
+			{
+				_lspwrTypes.Clear();
+				_pwrParser.ParsePwrFile(sr, ref _lspwrTypes);
+			}
 
 			//create configuration plot types
 			_dicTagIdToPlotType = new Dictionary<string, IRibbonPlotWizardType>();
