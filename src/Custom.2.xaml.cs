@@ -54,6 +54,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // The pot has no stage, receiver or feed choice, so those selectors are disabled
@@ -169,8 +170,8 @@ namespace WpfPLBatchSep
                         }
                     }
                     // The row total is the top-level variables plus all component children added
-                    // so far. It is recomputed after each component-resolved variable, so the last
-                    // assignment in a branch is the one the grid receives.
+                    // so far. It is recomputed after each component-resolved variable, and once more
+                    // before the grid is built, which is the one the grid receives.
                     countof_allVariablesList = entire_variableList.Count + countofChildNodes;
                 }
                 {
@@ -414,6 +415,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // The condenser, like the pot, uses no stage, receiver or feed selector.
@@ -661,6 +663,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // Same layout as the condenser, except the order of the composition variables
@@ -902,6 +905,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // The reflux drum has composition, holdup and, when CALCPROPS is set, property
@@ -1156,6 +1160,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // The stage selector lists stages 2 through nstages - 1 and preselects the last
@@ -1166,9 +1171,11 @@ namespace WpfPLBatchSep
                 // branch sets it to false.
                 IsStagesSectionEnabled = true;
 
+                // Emptied first, so selecting the stages section again lists each stage once.
+                if (CB_Stages.HasItems)
+                    CB_Stages.Items.Clear();
                 for (int i = 2; i < nstages; i++)
                 {
-                    // Items are added without clearing CB_Stages first.
                     CB_Stages.Items.Add(i);
                 }
                 CB_Stages.SelectedItem = nstages - 1;
@@ -1536,6 +1543,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -1675,6 +1683,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 CB_FeedNames.IsEnabled = false;
@@ -1817,6 +1826,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 // The heating and cooling medium sections (jacket, coils, exchanger) have only
@@ -1869,6 +1879,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -1916,6 +1927,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -1966,6 +1978,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -2010,6 +2023,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -2067,6 +2081,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -2117,6 +2132,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -2221,6 +2237,7 @@ namespace WpfPLBatchSep
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 IsStagesSectionEnabled = false;
@@ -2269,11 +2286,16 @@ namespace WpfPLBatchSep
                 }
             }
 
-            //Creates New Gridview Columns according to the categories available in the Datalist
+            //Creates New Gridview Columns according to the categories available in the Datalist.
+            // The row count is taken again here, so rows added after a branch's last
+            // per-component variable count as well.
+            countof_allVariablesList = entire_variableList.Count + countofChildNodes;
             gcVariables.DataSource = CreateGridControl_Variables(entire_variableList, countof_allVariablesList);
             // for freezing the column in GridControl
             gcVariables.FreezeColumn(gcVariables.DataSource.Columns.First());
-            // Runs on every call, after the data source is rebuilt and the first column frozen.
+            // Runs on every call, after the data source is rebuilt and the first column frozen;
+            // the handler is removed first so that it stays attached once.
+            gcVariables.CellValueQueried -= new EventHandler<AspenTech.Engineering.GridControls.EventArgs.CellValueQueriedEventArgs>(this.gcVariables_CellValueQueried);
             gcVariables.CellValueQueried += new EventHandler<AspenTech.Engineering.GridControls.EventArgs.CellValueQueriedEventArgs>(this.gcVariables_CellValueQueried);
         }
 

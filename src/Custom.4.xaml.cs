@@ -30,7 +30,7 @@ namespace WpfPLBatchSep
             // branch that runs.
             int i = 0;
             // rowscount is the number of grid rows to allocate: top-level entries plus child
-            // entries, as of the last recompute.
+            // entries, taken again once all entries are added.
             int rowscount = 0;
 
 
@@ -550,7 +550,7 @@ namespace WpfPLBatchSep
                 }
                 rowscount = Variables.Count + i;
             }
-            // Feeds have only scalar flow rows, so rowscount stays 0 here.
+            // Feeds have only scalar flow rows, so rowscount is just their count.
             if (treeSelecteditem == (TreeViewItem)FeedsTVI)
             {
                 Variablelist tempRow45 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_MassFlow,
@@ -566,14 +566,15 @@ namespace WpfPLBatchSep
                 tempRow47.label_selectedRow.Add(treeSelecteditem.Header + "." + tempRow47.VariablesName);
                 Variables.Add(tempRow47);
             }
-            // CreateGridControl_Variables receives both the entries and the precomputed row count,
-            // including child rows.
+            // CreateGridControl_Variables receives both the entries and the row count, including
+            // child rows and the rows added after the last per-component entry.
+            rowscount = Variables.Count + i;
             gcVariables.DataSource = CreateGridControl_Variables(Variables, rowscount);
             // Freezing the first column keeps the variable names visible while the grid scrolls
             // horizontally.
             gcVariables.FreezeColumn(gcVariables.DataSource.Columns.First());
-            // Each reload adds the handler again with +=. Earlier subscriptions stay attached to
-            // gcVariables.
+            // The handler is removed before it is added, so each reload leaves it attached once.
+            gcVariables.CellValueQueried -= new System.EventHandler<CellValueQueriedEventArgs>(this.gcVariables_CellValueQueried);
             gcVariables.CellValueQueried += new System.EventHandler<CellValueQueriedEventArgs>(this.gcVariables_CellValueQueried);
         }
     }

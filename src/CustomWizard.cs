@@ -142,10 +142,11 @@ namespace WpfPLBatchSep
             if (selectedTreeNode == StageTVI)
             {
                 // Cleared first so that selecting the stage node again does not append a second
-                // copy of every variable.
+                // copy of every variable, and the child counter starts again with it.
                 if (entire_variableList.Count > 0)
                 {
                     entire_variableList.Clear();
+                    countofChildNodes = 0;
                 }
 
                 Variablelist v1 = new Variablelist("Temperature", null);
@@ -399,11 +400,14 @@ namespace WpfPLBatchSep
             
 
             // The row count passed here must match the rows that the entire_variableList layout
-            // produces.
+            // produces, so it is taken again after the last rows are added.
+            countof_allVariablesList = entire_variableList.Count + countofChildNodes;
             gcVariables.DataSource = CreateGridControl_Variables(entire_variableList, countof_allVariablesList);
             // The first column, holding the variable names, stays visible while the grid scrolls
             // horizontally.
             gcVariables.FreezeColumn(gcVariables.DataSource.Columns.First<DataColumn>());
+            // Removed first, so each refresh leaves the handler attached once.
+            gcVariables.CellValueQueried -= gcVariables_CellValueQueried;
             gcVariables.CellValueQueried += gcVariables_CellValueQueried;
 
             
