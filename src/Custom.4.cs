@@ -389,15 +389,14 @@ namespace WpfPLBatchSep
                                 _sTimeName = WpfPLBatchSepResources.CustomTimePlot_WindowTitle;
                                 _sYaxisName = _sYaxisName + "$" + selectedAxisName[t];
                             }
-                            // The literal "Condenser" also matches a second-condenser path, so
-                            // both get nStage 1. These checks use fixed English text, while the
-                            // path branches above use resource strings.
-                            if (selectedPath.Contains("Condenser"))
+                            // The condenser and the second condenser both get nStage 1. These
+                            // checks use the same resource strings as the path branches above.
+                            if (selectedPath.Contains(WpfPLBatchSepResources.Condenser) || selectedPath.Contains(WpfPLBatchSepResources.SecondCondenser))
                             {
                                 _sConfig = ("Type:$TimePlot!VarPaths:" + _sVarPath + "!nStage:$" + ("1") + "!PlotTitle:$" + _sTimeName + 
                                     "!YAxisNames:" + _sYaxisName + "!BlockPath:$" + (_sBlock) + "!TabTitle:$" + _sTitle);
                             }
-                            else if (selectedPath.Contains("Reflux Drum"))
+                            else if (selectedPath.Contains(WpfPLBatchSepResources.RefluxDrum))
                             {
                                 _sConfig = ("Type:$TimePlot!VarPaths:" + _sVarPath + "!nStage:$" + ("0") + "!PlotTitle:$" + _sTimeName + 
                                     "!YAxisNames:" + _sYaxisName + "!BlockPath:$" + (_sBlock) + "!TabTitle:$" + _sTitle);
