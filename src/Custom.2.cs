@@ -568,9 +568,9 @@ namespace WpfPLBatchSep
                     }
                     string str_sdr = nodePath + ".Input.SDRECV_STRM";
                     // For a pot the side draw node depends on whether SDRECV_STRM has children.
-                    // val_childtree is used without a null check, so a null result throws here.
+                    // A null result hides the node.
                     var val_childtree = nodeCase.BatchGet(str_sdr, "has_children");
-                    if ("1" == val_childtree.ToString())
+                    if ("1" == val_childtree?.ToString())
                     {
                         SideDrawReceiverTVI.Visibility = Visibility.Visible;
                     }
@@ -708,10 +708,9 @@ namespace WpfPLBatchSep
                     }
                     string str_side_product_value = nodePath + ".Input.SDRECV_STRM";
                     // For a column the side draw node depends on the "option_list" attribute
-                    // rather than "has_children". An empty list hides the node, and a null result
-                    // throws on ToString.
+                    // rather than "has_children". An empty or null list hides the node.
                     var val_childtree = nodeCase.BatchGet(str_side_product_value, "option_list");
-                    if (string.Empty == val_childtree.ToString())
+                    if (string.IsNullOrEmpty(val_childtree?.ToString()))
                     {
                         SideDrawReceiverTVI.Visibility = Visibility.Collapsed;
                     }
