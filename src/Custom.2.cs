@@ -55,9 +55,8 @@ namespace WpfPLBatchSep
         /// <param name="allVariables_table">Store data in grid control.</param>
         private void CollapseRows_gcCHOptions(string getCoilHeatingOption, AspenTech.Engineering.GridControls.DataTable allVariables_table)
         {
-            // Rows.Count - 1 makes this the index of the last row. The loops that test "i <=
-            // rowscount" visit every row, and the ones that test "i < rowscount" never visit the
-            // last row. On an empty table it is -1, so no loop body runs.
+            // Rows.Count - 1 makes this the index of the last row, so the loops that test "i <=
+            // rowscount" visit every row. On an empty table it is -1, so no loop body runs.
             int rowscount = allVariables_table.Rows.Count - 1;
             switch (getCoilHeatingOption)
             {
@@ -154,11 +153,10 @@ namespace WpfPLBatchSep
                     }
                     return;
                 default:
-                    // This default loop stops one row short of the end, so the last row keeps
-                    // whatever visibility it had before. Any option string not listed above lands
-                    // here, and that includes the empty string passed when the option has no entry
+                    // This default loop makes every row visible again. Any option string not
+                    // listed above lands here, and that includes the empty string passed when the option has no entry
                     // in the dictionary.
-                    for (int i = 0; i < rowscount; i++)
+                    for (int i = 0; i <= rowscount; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }
@@ -179,9 +177,7 @@ namespace WpfPLBatchSep
             switch (ValidPhases)
             {
                 case "Liquid-Only":
-                    // The loop bound skips the last row. A fraction header placed last would stay
-                    // visible, and so would its grouped children.
-                    for (int i = 0; i < rowscount; i++)
+                    for (int i = 0; i <= rowscount; i++)
                     {
                         if (allVariables_table.Rows[i].Tag.ToString() == "(Vapor mass)" ||
                            allVariables_table.Rows[i].Tag.ToString() == "(Vapor moles)" ||
@@ -270,7 +266,7 @@ namespace WpfPLBatchSep
                 case "Vapor-Liquid-Liquid":
                 case "Vapor-Liquid-LiquidCondenser":
                 case "Vapor-Liquid-FreeWaterCondenser":
-                    for (int i = 0; i < rowscount; i++)
+                    for (int i = 0; i <= rowscount; i++)
                     {
                         if (allVariables_table.Rows[i].Tag.ToString() == "(Liquid distillate mole flow)" ||
                             allVariables_table.Rows[i].Tag.ToString() == "(Liquid distillate mass flow)" ||
@@ -327,7 +323,7 @@ namespace WpfPLBatchSep
                     }
                     return;
                 case "Vapor-Liquid-FreeWater":
-                    for (int i = 0; i < rowscount; i++)
+                    for (int i = 0; i <= rowscount; i++)
                     {
                         if (allVariables_table.Rows[i].Tag.ToString() == "(Liquid distillate mole flow)" ||
                             allVariables_table.Rows[i].Tag.ToString() == "(Liquid distillate mass flow)" ||
@@ -367,10 +363,10 @@ namespace WpfPLBatchSep
                     }
                     return;
                 default:
-                    // Like the default branch for heating options, this loop leaves the last row
-                    // untouched. Any phase string not matched above makes every other row visible
-                    // again, which undoes rows collapsed by an earlier call.
-                    for (int i = 0; i < rowscount; i++)
+                    // Like the default branch for heating options, any phase string not matched
+                    // above makes every row visible again, which undoes rows collapsed by an
+                    // earlier call.
+                    for (int i = 0; i <= rowscount; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }

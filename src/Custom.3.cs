@@ -122,9 +122,8 @@ namespace WpfPLBatchSep
                     }
                     break;
                 default:
-                    // This loop stops at numrows with "<" while the other cases use "<=", so the
-                    // last row is not made visible here.
-                    for (int i = 0; i < numrows; i++)
+                    // Like the other cases, this loop runs to numrows, so every row is made visible.
+                    for (int i = 0; i <= numrows; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }
@@ -215,9 +214,8 @@ namespace WpfPLBatchSep
                     }
                     break;
                 default:
-                    // This loop stops at numrows with "<" while the other cases use "<=", so the
-                    // last row is not made visible here.
-                    for (int i = 0; i < numrows; i++)
+                    // Like the other cases, this loop runs to numrows, so every row is made visible.
+                    for (int i = 0; i <= numrows; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }

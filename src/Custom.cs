@@ -649,10 +649,9 @@ namespace WpfPLBatchSep
                     }
                     break;
                 default:
-                    // The default branch stops one short of the last row (i < lastRowCount), so
-                    // the final row's visibility is left as it was; any row collapsed earlier
-                    // stays collapsed here.
-                    for (int i = 0; i < lastRowCount; i++)
+                    // The default branch runs to the last row (i <= lastRowCount), so any row
+                    // collapsed earlier is made visible again.
+                    for (int i = 0; i <= lastRowCount; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }
@@ -738,9 +737,9 @@ namespace WpfPLBatchSep
                     }
                     break;
                 default:
-                    // As in the heating handler, the final row is not reset to Visible by this
-                    // loop, so a row collapsed by an earlier pass keeps its state.
-                    for (int i = 0; i < lastRowCount; i++)
+                    // As in the heating handler, every row, the final one included, is reset to
+                    // Visible.
+                    for (int i = 0; i <= lastRowCount; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }
@@ -825,9 +824,9 @@ namespace WpfPLBatchSep
                     }
                     break;
                 default:
-                    // Only rows 0 to Count-2 are reset; with one row nothing is reset, and with
-                    // zero rows lastRowCount is -1 and the loop does not run.
-                    for (int i = 0; i < lastRowCount; i++)
+                    // Rows 0 to Count-1 are reset; with zero rows lastRowCount is -1 and the loop
+                    // does not run.
+                    for (int i = 0; i <= lastRowCount; i++)
                     {
                         allVariables_table.Rows[i].Visibility = Visibility.Visible;
                     }
