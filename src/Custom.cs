@@ -447,7 +447,8 @@ namespace WpfPLBatchSep
             {
                 CxsCase t = node.Case;
                 string path = node.Path;
-                // A trailing dot is trimmed after the prefixes are removed so the ID does not end with a separator.
+                // A trailing dot is trimmed after the prefixes are removed so the ID does not end
+                // with a separator.
                 try
                 {
                     List<string> paths = new List<string>();
