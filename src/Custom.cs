@@ -21,7 +21,8 @@ using Image = System.Drawing.Image;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for Custom.xaml
+    /// The custom time plot: the user picks the block's variables in a dialog and gets their plot
+    /// over time.
     /// </summary>
     [ProgId("WpfPLBatchSep.CustomPlot")]
     public partial class Custom : UserControl, IRibbonPlotWizardType, IPlotWizardTemplate, INotifyPropertyChanged

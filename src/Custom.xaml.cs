@@ -17,7 +17,8 @@ using AspenTech.Engineering.GridControls.EventArgs;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for Custom.xaml
+    /// Custom time plot: setting up, saving and restoring the dialog, OK and Cancel, and the
+    /// dialog's event handlers.
     /// </summary>
     public partial class Custom : UserControl, IRibbonPlotWizardType
     {

@@ -20,7 +20,8 @@ using AspenTech.AspenCxs;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for CustomStripPlot.xaml
+    /// Custom time plot: its fields, the variable list classes, the selected variables and the
+    /// dialog's controls.
     /// </summary>
     public partial class Custom : UserControl, IRibbonPlotWizardType, IPlotWizardTemplate, INotifyPropertyChanged
     {

@@ -21,7 +21,7 @@ using MessageBoxImage = AspenTech.AspenPlus.Infrastructure.MMMessageBoxImage;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for ReceiverComposition
+    /// Interaction logic for ReceiverComposition.xaml
     /// </summary>
     [ProgId("WpfPLBatchSep.ReceiverComposition")]
     public partial class ReceiverComposition : UserControl, IRibbonPlotWizardType, IPlotWizardTemplate

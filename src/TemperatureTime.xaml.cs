@@ -1,7 +1,7 @@
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for temperaturetime.xaml
+    /// Interaction logic for TemperatureTime.xaml
     /// </summary>
     using System;
     using System.Collections.Generic;

@@ -31,7 +31,7 @@ using FontFamily = System.Windows.Media.FontFamily;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for Custom.xaml
+    /// Custom time plot: the variable grid's table, built from the variable list.
     /// </summary>
     public partial class Custom : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, IRibbonPlotWizardType
     {

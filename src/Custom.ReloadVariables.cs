@@ -13,7 +13,7 @@ using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for CustomPlot.xaml
+    /// Custom time plot: the variable grid rebuilt for the stage, receiver or feed picked.
     /// </summary>
     public partial class Custom : UserControl, IRibbonPlotWizardType
     {

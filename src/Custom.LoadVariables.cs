@@ -15,7 +15,8 @@ using WpfPLBatchSepResources = AspenTech.AspenPlus.Localization.WpfPlotWizards.W
 namespace WpfPLBatchSep
 {
     /// <summary>
-    /// Interaction logic for Custom.xaml
+    /// Custom time plot: the variables of the section picked in the tree, loaded into the variable
+    /// grid.
     /// </summary>
     public partial class Custom : UserControl, IRibbonPlotWizardType, IPlotWizardTemplate, INotifyPropertyChanged
     {
