@@ -56,7 +56,7 @@ namespace WpfPLBatchSep
         private readonly string _ascending = WpfPLBatchSepResources.Ascending;
         private readonly string _descending = WpfPLBatchSepResources.Descending;
 		
-		Dictionary<string, string> sDicValidFases = new Dictionary<string, string>()
+		Dictionary<string, string> sDicValidPhases = new Dictionary<string, string>()
 		{
 			{ "VL", "Vapor-Liquid" },
 			{ "VLL", "Vapor-Liquid-Liquid" },
@@ -253,7 +253,7 @@ namespace WpfPLBatchSep
         /// Every button is disabled first, so enabled states from an earlier call do not stay in
         /// place; then the valid phases' buttons are enabled.
         /// </summary>
-        private void SetFaseRadBtns(string ValidPhases)
+        private void SetPhaseRadBtns(string ValidPhases)
         {
             _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
 			switch (ValidPhases)
@@ -344,10 +344,10 @@ namespace WpfPLBatchSep
 					string validphases = "";
 					// An unknown phase code maps to an empty string, which the switch treats as
 					// the default vapor-liquid case.
-					if (sDicValidFases.ContainsKey(validphaseobj))
-						validphases = sDicValidFases[validphaseobj];
+					if (sDicValidPhases.ContainsKey(validphaseobj))
+						validphases = sDicValidPhases[validphaseobj];
 			
-					SetFaseRadBtns(validphases);
+					SetPhaseRadBtns(validphases);
 				}                
             }			
 		}
@@ -395,7 +395,7 @@ namespace WpfPLBatchSep
             MMHelp.SetHelpId(wizardTemplate, (int)_help.GetHelpID());
             wizardTemplate.Cursor = Cursors.Arrow;
             // Liquid is checked after InitDialogSettings, so it overrides any phase chosen
-            // earlier; the liquid button is always enabled by SetFaseRadBtns.
+            // earlier; the liquid button is always enabled by SetPhaseRadBtns.
             radBtnLiquid.IsChecked = true;
             try
             {

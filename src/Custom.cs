@@ -97,10 +97,10 @@ namespace WpfPLBatchSep
         #endregion Private Fields
 
         /// <summary>
-        /// Keys are the VALIDPHASES codes; the values are the exact strings that SetFaseRadBtns
+        /// Keys are the VALIDPHASES codes; the values are the exact strings that SetPhaseRadBtns
         /// switches on, so both must change together.
         /// </summary>
-        private Dictionary<string, string> sDicValidFases = new Dictionary<string, string>()
+        private Dictionary<string, string> sDicValidPhases = new Dictionary<string, string>()
         {
             {"VL", "Vapor-Liquid"},
             {"VLL", "Vapor-Liquid-Liquid"},
@@ -380,7 +380,7 @@ namespace WpfPLBatchSep
         /// for "Vapor-Liquid-Liquid" and three for "Vapor-Liquid-FreeWater". Every button is
         /// disabled first, so a previous call's state does not carry over.
         /// </summary>
-        private void SetFaseRadBtns(string ValidPhases)
+        private void SetPhaseRadBtns(string ValidPhases)
         {
             _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
@@ -505,12 +505,12 @@ namespace WpfPLBatchSep
 
                     // Unknown phase codes map to an empty string, which takes the default case and
                     // enables only the first two phase buttons.
-                    string validFase = "";
-                    if (sDicValidFases.ContainsKey(val))
+                    string validPhase = "";
+                    if (sDicValidPhases.ContainsKey(val))
                     {
-                        validFase = sDicValidFases[val];
+                        validPhase = sDicValidPhases[val];
                     }
-                    SetFaseRadBtns(validFase);
+                    SetPhaseRadBtns(validPhase);
                 }
             }
         }
@@ -531,12 +531,12 @@ namespace WpfPLBatchSep
                 {
                     val = (string)t.BatchGet(path, "value");
 
-                    string validFase = "";
-                    if (sDicValidFases.ContainsKey(val))
+                    string validPhase = "";
+                    if (sDicValidPhases.ContainsKey(val))
                     {
-                        validFase = sDicValidFases[val];
+                        validPhase = sDicValidPhases[val];
                     }
-                    CollapseRows_gcValidPhases(validFase, allVariables_table);
+                    CollapseRows_gcValidPhases(validPhase, allVariables_table);
                 }
             }
         }

@@ -247,7 +247,7 @@ namespace WpfPLBatchSep
         /// Disables every phase button, then enables those of the block's valid phases, so a
         /// block with fewer phases than the last one shown leaves no extra button enabled.
         /// </summary>
-        private void SetFaseRadBtns(string ValidPhases)
+        private void SetPhaseRadBtns(string ValidPhases)
         {
             _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
@@ -353,15 +353,15 @@ namespace WpfPLBatchSep
                     string validPhases = (string)_cases.BatchGet(validPhasesPath, "value");
                                 
                     string validPhasesName = "";
-                    // The phase code from VALIDPHASES is mapped to the name that SetFaseRadBtns
+                    // The phase code from VALIDPHASES is mapped to the name that SetPhaseRadBtns
                     // switches on. An unknown code maps to "", which enables only vapor and
                     // liquid.
-                    if (sDicValidFases.ContainsKey(validPhases))
+                    if (sDicValidPhases.ContainsKey(validPhases))
                     {
-                        validPhasesName = sDicValidFases[validPhases];
+                        validPhasesName = sDicValidPhases[validPhases];
                     }
 
-                    SetFaseRadBtns(validPhasesName);
+                    SetPhaseRadBtns(validPhasesName);
                 }
             }
         }
@@ -1019,9 +1019,9 @@ namespace WpfPLBatchSep
 
 
         /// <summary>
-        /// Keys are the VALIDPHASES codes, and values must match the case labels in SetFaseRadBtns.
+        /// Keys are the VALIDPHASES codes, and values must match the case labels in SetPhaseRadBtns.
         /// </summary>
-        Dictionary<string, string> sDicValidFases = new Dictionary<string, string>()
+        Dictionary<string, string> sDicValidPhases = new Dictionary<string, string>()
             {
                 {"VL","Vapor-Liquid"},
                 {"VLL","Vapor-Liquid-Liquid"},

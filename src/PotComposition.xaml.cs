@@ -51,7 +51,7 @@ namespace WpfPLBatchSep
         bool _bCheckDataOnly;
 
         string _uniqueId = WpfPLBatchSepResources.PotComposition_ID;
-        private Dictionary<string, string> sDicValidFases = new Dictionary<string, string>()
+        private Dictionary<string, string> sDicValidPhases = new Dictionary<string, string>()
         {
             {"VL","Vapor-Liquid"}
             ,{"VLL","Vapor-Liquid-Liquid"}
@@ -219,7 +219,7 @@ namespace WpfPLBatchSep
         /// Disables every button, then enables the valid phases' buttons, so none stays enabled
         /// from a block shown earlier.
         /// </summary>
-        private void SetFaseRadBtns(string ValidPhases)
+        private void SetPhaseRadBtns(string ValidPhases)
         {
             _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
             switch (ValidPhases)
@@ -348,14 +348,14 @@ namespace WpfPLBatchSep
                     sValidPhases= (string)cxscase.BatchGet(path, "value");
                     string sVSupported="";
 
-                    // A code not found in sDicValidFases maps to "", which falls to the default
-                    // branch in SetFaseRadBtns and enables Vapor and Liquid.
-                    if (sDicValidFases.ContainsKey(sValidPhases))
+                    // A code not found in sDicValidPhases maps to "", which falls to the default
+                    // branch in SetPhaseRadBtns and enables Vapor and Liquid.
+                    if (sDicValidPhases.ContainsKey(sValidPhases))
                     {
-                        sVSupported = sDicValidFases[sValidPhases];
+                        sVSupported = sDicValidPhases[sValidPhases];
                     }
 
-                    SetFaseRadBtns(sVSupported);
+                    SetPhaseRadBtns(sVSupported);
                 }
 
             }

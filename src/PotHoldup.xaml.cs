@@ -61,9 +61,9 @@ namespace WpfPLBatchSep
         #endregion
         #region Public Member variables
         /// <summary>
-        /// Maps the engine's VALIDPHASES code to the phase names that SetFaseRadBtns switches on.
+        /// Maps the engine's VALIDPHASES code to the phase names that SetPhaseRadBtns switches on.
         /// </summary>
-        private Dictionary<string, string> sDicValidFases = new Dictionary<string, string>()
+        private Dictionary<string, string> sDicValidPhases = new Dictionary<string, string>()
                             { { "VL","Vapor-Liquid"},
                             {"VLL","Vapor-Liquid-Liquid"},{"VLWC","Vapor-Liquid-FreeWaterCondenser"},
                             {"VLW","Vapor-Liquid-FreeWater"},{"VLLC","Vapor-Liquid-LiquidCondenser"}};
@@ -304,7 +304,7 @@ namespace WpfPLBatchSep
         /// set the Input Data radio buttons enable property.
         /// </summary>
         /// <param name="ValidPhases"></param>
-        private void SetFaseRadBtns(string ValidPhases)
+        private void SetPhaseRadBtns(string ValidPhases)
         {
             // Every button is disabled first, so none stays enabled from a block shown earlier.
             _phaseRadBtnList.ForEach(radBtn => radBtn.IsEnabled = false);
@@ -349,11 +349,11 @@ namespace WpfPLBatchSep
 
                     // An unknown or unmapped code falls through to the default branch, which
                     // allows only vapor and liquid.
-                    if (sDicValidFases.ContainsKey(validPhase))
+                    if (sDicValidPhases.ContainsKey(validPhase))
                     {
-                        sValidPhases = sDicValidFases[validPhase];
+                        sValidPhases = sDicValidPhases[validPhase];
                     }
-                    SetFaseRadBtns(sValidPhases);
+                    SetPhaseRadBtns(sValidPhases);
                 }
             }
         }
