@@ -20,7 +20,7 @@ namespace WpfPLBatchSep
         /// <summary>
         /// This function builds a grid with available results for selected block
         /// </summary>
-        private void gc_RelaodVariables()
+        private void gc_ReloadVariables()
         {
             // The list is rebuilt from empty on every call, so the grid always reflects only the
             // tree item selected now.

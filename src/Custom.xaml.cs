@@ -546,22 +546,22 @@ namespace WpfPLBatchSep
 
         private void CB_Stages_DropDownClosed(object sender, EventArgs e)
         {
-            gc_RelaodVariables();
+            gc_ReloadVariables();
         }
 
         private void CB_Receiver_DropDownClosed(object sender, EventArgs e)
         {
-            gc_RelaodVariables();
+            gc_ReloadVariables();
         }
 
         private void CB_SideDrawReceiver_DropDownClosed(object sender, EventArgs e)
         {
-            gc_RelaodVariables();
+            gc_ReloadVariables();
         }
 
         private void CB_FeedNames_DropDownClosed(object sender, EventArgs e)
         {
-            gc_RelaodVariables();
+            gc_ReloadVariables();
         }
 
         /// <summary>
