@@ -25,14 +25,14 @@ namespace WpfPLBatchSep
             {
                 CxsCase nodeCase = node.Case;
                 string nodePath = node.Path;
-                string str_EX_TYPE = nodePath + ".Input.CH_OPT";
+                string str_path = nodePath + ".Input.CH_OPT";
                 // BatchGet is called twice, once for the null check and once for the value.
                 // Nothing is collapsed when CH_OPT cannot be read.
-                if (nodeCase.BatchGet(str_EX_TYPE, "value") != null)
+                if (nodeCase.BatchGet(str_path, "value") != null)
                 {
                     // The cast assumes the value comes back as a string. Any other type makes this
                     // cast throw.
-                    str_value = (string)nodeCase.BatchGet(str_EX_TYPE, "value");
+                    str_value = (string)nodeCase.BatchGet(str_path, "value");
                     string CoilHeating_options = "";
                     // The coil option is looked up in the same dictionary the jacket option uses.
                     // A value that has no entry passes "" on, and that falls into the default
@@ -47,9 +47,9 @@ namespace WpfPLBatchSep
         }
         #endregion
 
-        #region Method used to initialize visiblity of Coils heating option gridontrol
+        #region Method used to initialize visibility of Coils heating option grid control
         /// <summary>
-        ///  Method used to initialize visiblity of Coils heating option gridontrol.
+        ///  Method used to initialize visibility of Coils heating option grid control.
         /// </summary>
         /// <param name="getCoilHeatingOption">Variable used to specify the option of heating</param>
         /// <param name="allVariables_table">Store data in grid control.</param>
@@ -89,10 +89,10 @@ namespace WpfPLBatchSep
                     string str_value = null;
                     CxsCase nodeCase = node.Case;
                     string nodePath = node.Path;
-                    string str_EX_TYPE = nodePath + ".Input.CH_STEAMLIMT";
-                    if (nodeCase.BatchGet(str_EX_TYPE, "value") != null)
+                    string str_path = nodePath + ".Input.CH_STEAMLIMT";
+                    if (nodeCase.BatchGet(str_path, "value") != null)
                     {
-                        str_value = (string)nodeCase.BatchGet(str_EX_TYPE, "value");
+                        str_value = (string)nodeCase.BatchGet(str_path, "value");
                     }
                     // When CH_STEAMLIMT is neither "HEAT" nor "DUTY", or cannot be read, no row is
                     // collapsed in this branch.
@@ -165,9 +165,9 @@ namespace WpfPLBatchSep
         }
         #endregion
 
-        #region Method used to initialize visiblity of valid phases option gridontrol
+        #region Method used to initialize visibility of valid phases option grid control
         /// <summary>
-        /// Method used to initialize visiblity of valid phases option gridontrol.
+        /// Method used to initialize visibility of valid phases option grid control.
         /// </summary>
         /// <param name="ValidPhases">Specify the valid phases.</param>
         /// <param name="allVariables_table">Store data in grid control.</param>
@@ -417,9 +417,9 @@ namespace WpfPLBatchSep
         }
         #endregion
 
-        #region Method used to get config value.
+        #region Method used to show the tree's sections that the block's input settings give it.
         /// <summary>
-        /// Method used to get config value.
+        /// Method used to show the tree's sections that the block's input settings give it.
         /// </summary>
         private void getInputsettingValue()
         {
@@ -427,12 +427,12 @@ namespace WpfPLBatchSep
             string str_condenser = null;
             string str_refluxdrum = null;
             string str_heatingtype = null;
-            int str_JktHeat = 0;
-            int str_JktHeat_cool = 0;
-            int str_CoilsHeat = 0;
-            int str_CoilsHeat_cool = 0;
-            int str_ExHeat = 0;
-            int str_ExHeat_cool = 0;
+            int iJktHeat = 0;
+            int iJktCool = 0;
+            int iCoilsHeat = 0;
+            int iCoilsCool = 0;
+            int iExHeat = 0;
+            int iExCool = 0;
             if (node != null)
             {
                 CxsCase nodeCase = node.Case;
@@ -486,9 +486,9 @@ namespace WpfPLBatchSep
                             // Each device flag is read as an int, and only the value 1 shows its
                             // node. A missing value leaves the flag at 0, so the node is
                             // collapsed.
-                            str_JktHeat = (int)nodeCase.BatchGet(JktHeat, "value");
+                            iJktHeat = (int)nodeCase.BatchGet(JktHeat, "value");
                         }
-                        if (str_JktHeat == 1)
+                        if (iJktHeat == 1)
                         {
                             JacketHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -499,9 +499,9 @@ namespace WpfPLBatchSep
                         string JktHeatCool = nodePath + ".Input.JA_COOLING";
                         if (nodeCase.BatchGet(JktHeatCool, "value") != null)
                         {
-                            str_JktHeat_cool = (int)nodeCase.BatchGet(JktHeatCool, "value");
+                            iJktCool = (int)nodeCase.BatchGet(JktHeatCool, "value");
                         }
-                        if (str_JktHeat_cool == 1)
+                        if (iJktCool == 1)
                         {
                             JacketCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -512,9 +512,9 @@ namespace WpfPLBatchSep
                         string str_ch = nodePath + ".Input.COILSHEATING";
                         if (nodeCase.BatchGet(str_ch, "value") != null)
                         {
-                            str_CoilsHeat = (int)nodeCase.BatchGet(str_ch, "value");
+                            iCoilsHeat = (int)nodeCase.BatchGet(str_ch, "value");
                         }
-                        if (str_CoilsHeat == 1)
+                        if (iCoilsHeat == 1)
                         {
                             CoilsHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -525,9 +525,9 @@ namespace WpfPLBatchSep
                         string str_chcooling = nodePath + ".Input.COILSCOOLING";
                         if (nodeCase.BatchGet(str_chcooling, "value") != null)
                         {
-                            str_CoilsHeat_cool = (int)nodeCase.BatchGet(str_chcooling, "value");
+                            iCoilsCool = (int)nodeCase.BatchGet(str_chcooling, "value");
                         }
-                        if (str_CoilsHeat_cool == 1)
+                        if (iCoilsCool == 1)
                         {
                             CoilsCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -538,9 +538,9 @@ namespace WpfPLBatchSep
                         string str_extHX_heat = nodePath + ".Input.EXTHXHEATING";
                         if (nodeCase.BatchGet(str_extHX_heat, "value") != null)
                         {
-                            str_ExHeat = (int)nodeCase.BatchGet(str_extHX_heat, "value");
+                            iExHeat = (int)nodeCase.BatchGet(str_extHX_heat, "value");
                         }
-                        if (str_ExHeat == 1)
+                        if (iExHeat == 1)
                         {
                             ExchangerHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -551,9 +551,9 @@ namespace WpfPLBatchSep
                         string str_extHX_heat_cool = nodePath + ".Input.EXTHXCOOLING";
                         if (nodeCase.BatchGet(str_extHX_heat_cool, "value") != null)
                         {
-                            str_ExHeat_cool = (int)nodeCase.BatchGet(str_extHX_heat_cool, "value");
+                            iExCool = (int)nodeCase.BatchGet(str_extHX_heat_cool, "value");
                         }
-                        if (str_ExHeat_cool == 1)
+                        if (iExCool == 1)
                         {
                             ExchangerCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -577,10 +577,10 @@ namespace WpfPLBatchSep
                 }
                 else if (!string.IsNullOrEmpty(str_ConFig) && str_inputconfigValue == "COLUMN")
                 {
-                    string str_condendensteValue = nodePath + ".Input.CONDENSER";
-                    if (nodeCase.BatchGet(str_condendensteValue, "value") != null)
+                    string str_condenserPath = nodePath + ".Input.CONDENSER";
+                    if (nodeCase.BatchGet(str_condenserPath, "value") != null)
                     {
-                        str_condenser = (string)nodeCase.BatchGet(str_condendensteValue, "value");
+                        str_condenser = (string)nodeCase.BatchGet(str_condenserPath, "value");
                     }
                     // Only the "PARTIAL2" condenser value shows the second condenser node. Every
                     // other value, null included, hides it.
@@ -592,10 +592,10 @@ namespace WpfPLBatchSep
                     {
                         SecondCondenserTVI.Visibility = Visibility.Collapsed;
                     }
-                    string str_refluxdrumValue = nodePath + ".Input.REFLUXDRUM";
-                    if (nodeCase.BatchGet(str_refluxdrumValue, "value") != null)
+                    string str_refluxdrumPath = nodePath + ".Input.REFLUXDRUM";
+                    if (nodeCase.BatchGet(str_refluxdrumPath, "value") != null)
                     {
-                        str_refluxdrum = (string)nodeCase.BatchGet(str_refluxdrumValue, "value");
+                        str_refluxdrum = (string)nodeCase.BatchGet(str_refluxdrumPath, "value");
                     }
                     // The reflux drum node is shown only for "YES" and collapsed otherwise. In the
                     // POT branch it is always collapsed.
@@ -607,12 +607,12 @@ namespace WpfPLBatchSep
                     {
                         RefluxDrumTVI.Visibility = Visibility.Collapsed;
                     }
-                    string str_heattrValue = nodePath + ".Input.H_TRANS_MODE";
-                    if (nodeCase.BatchGet(str_heattrValue, "value") != null)
+                    string str_heattr = nodePath + ".Input.H_TRANS_MODE";
+                    if (nodeCase.BatchGet(str_heattr, "value") != null)
                     {
-                        str_heatingtype = (string)nodeCase.BatchGet(str_heattrValue, "value");
+                        str_heatingtype = (string)nodeCase.BatchGet(str_heattr, "value");
                     }
-                    if (!string.IsNullOrEmpty(str_heattrValue) && str_heatingtype == "SHORTCUT")
+                    if (!string.IsNullOrEmpty(str_heattr) && str_heatingtype == "SHORTCUT")
                     {
                         JacketHeatingTVI.Visibility = Visibility.Collapsed;
                         JacketCoolingTVI.Visibility = Visibility.Collapsed;
@@ -626,9 +626,9 @@ namespace WpfPLBatchSep
                         string JktHeat = nodePath + ".Input.JA_HEATING";
                         if (nodeCase.BatchGet(JktHeat, "value") != null)
                         {
-                            str_JktHeat = (int)nodeCase.BatchGet(JktHeat, "value");
+                            iJktHeat = (int)nodeCase.BatchGet(JktHeat, "value");
                         }
-                        if (str_JktHeat == 1)
+                        if (iJktHeat == 1)
                         {
                             JacketHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -639,9 +639,9 @@ namespace WpfPLBatchSep
                         string JktHeatCool = nodePath + ".Input.JA_COOLING";
                         if (nodeCase.BatchGet(JktHeatCool, "value") != null)
                         {
-                            str_JktHeat_cool = (int)nodeCase.BatchGet(JktHeatCool, "value");
+                            iJktCool = (int)nodeCase.BatchGet(JktHeatCool, "value");
                         }
-                        if (str_JktHeat_cool == 1)
+                        if (iJktCool == 1)
                         {
                             JacketCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -652,9 +652,9 @@ namespace WpfPLBatchSep
                         string str_ch = nodePath + ".Input.COILSHEATING";
                         if (nodeCase.BatchGet(str_ch, "value") != null)
                         {
-                            str_CoilsHeat = (int)nodeCase.BatchGet(str_ch, "value");
+                            iCoilsHeat = (int)nodeCase.BatchGet(str_ch, "value");
                         }
-                        if (str_CoilsHeat == 1)
+                        if (iCoilsHeat == 1)
                         {
                             CoilsHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -665,9 +665,9 @@ namespace WpfPLBatchSep
                         string str_chcooling = nodePath + ".Input.COILSCOOLING";
                         if (nodeCase.BatchGet(str_chcooling, "value") != null)
                         {
-                            str_CoilsHeat_cool = (int)nodeCase.BatchGet(str_chcooling, "value");
+                            iCoilsCool = (int)nodeCase.BatchGet(str_chcooling, "value");
                         }
-                        if (str_CoilsHeat_cool == 1)
+                        if (iCoilsCool == 1)
                         {
                             CoilsCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -678,9 +678,9 @@ namespace WpfPLBatchSep
                         string str_extHX_heat = nodePath + ".Input.EXTHXHEATING";
                         if (nodeCase.BatchGet(str_extHX_heat, "value") != null)
                         {
-                            str_ExHeat = (int)nodeCase.BatchGet(str_extHX_heat, "value");
+                            iExHeat = (int)nodeCase.BatchGet(str_extHX_heat, "value");
                         }
-                        if (str_ExHeat == 1)
+                        if (iExHeat == 1)
                         {
                             ExchangerHeatingTVI.Visibility = Visibility.Visible;
                         }
@@ -691,9 +691,9 @@ namespace WpfPLBatchSep
                         string str_extHX_heat_cool = nodePath + ".Input.EXTHXCOOLING";
                         if (nodeCase.BatchGet(str_extHX_heat_cool, "value") != null)
                         {
-                            str_ExHeat_cool = (int)nodeCase.BatchGet(str_extHX_heat_cool, "value");
+                            iExCool = (int)nodeCase.BatchGet(str_extHX_heat_cool, "value");
                         }
-                        if (str_ExHeat_cool == 1)
+                        if (iExCool == 1)
                         {
                             ExchangerCoolingTVI.Visibility = Visibility.Visible;
                         }
@@ -732,11 +732,11 @@ namespace WpfPLBatchSep
             {
                 CxsCase nodeCase = node.Case;
                 string nodePath = node.Path;
-                string str_EX_TYPE = nodePath + ".Input.JH_OPT";
+                string str_path = nodePath + ".Input.JH_OPT";
                 // When JH_OPT has no value the grid is left exactly as it was.
-                if (nodeCase.BatchGet(str_EX_TYPE, "value") != null)
+                if (nodeCase.BatchGet(str_path, "value") != null)
                 {
-                    str_value = (string)nodeCase.BatchGet(str_EX_TYPE, "value");
+                    str_value = (string)nodeCase.BatchGet(str_path, "value");
                     string JacketHeating_options = "";
                     // An unknown JH_OPT value maps to "", so CollapseRows_gcJHOptions receives an
                     // empty option string.

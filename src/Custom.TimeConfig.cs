@@ -208,7 +208,7 @@ namespace WpfPLBatchSep
                             List<String> selectedAxisName = new List<string>();
                             string selectedPath = ((Selected_variablelist)SelectedVariablesDataGrid.Items[k]).SelectedVariables;
                             string sId = null;
-                            string unitOpertionType = selectedPath.Split('.')[0];
+                            string unitOperationType = selectedPath.Split('.')[0];
                             selectedAxisName.Add(selectedPath);
                             // The text between the first "(" and ")" is used as the stage,
                             // receiver or feed index. If no later selection has parentheses, the
@@ -247,14 +247,14 @@ namespace WpfPLBatchSep
                                             // the number in parentheses. Anything else takes "*"
                                             // for all. These checks run in order, and the first
                                             // one that matches wins.
-                                            if (unitOpertionType.Equals(WpfPLBatchSepResources.Condenser))
+                                            if (unitOperationType.Equals(WpfPLBatchSepResources.Condenser))
                                             {
                                                 // For example, code "X" and component "A" give
                                                 // "$X(1,A)".
                                                 _sVarPath = _sVarPath + "$" + tmpvwpath + "(1," + sComponentsList[f] + ")";
                                                 break;
                                             }
-                                            else if (unitOpertionType.Equals(WpfPLBatchSepResources.SecondCondenser))
+                                            else if (unitOperationType.Equals(WpfPLBatchSepResources.SecondCondenser))
                                             {
                                                 _sVarPath = _sVarPath + "$" + tmpvwpath + "(-1," + sComponentsList[f] + ")";
                                                 break;
@@ -290,14 +290,14 @@ namespace WpfPLBatchSep
                                         }
                                     }
                                 }
-                                else if (unitOpertionType.Equals(WpfPLBatchSepResources.Condenser))
+                                else if (unitOperationType.Equals(WpfPLBatchSepResources.Condenser))
                                 {
                                     // Condenser and second condenser compare the first part
                                     // exactly. The other branches use Contains, so their order
                                     // decides overlapping matches.
                                     _sVarPath = _sVarPath + "$" + tmpvwpath + "(1)";
                                 }
-                                else if (unitOpertionType.Equals(WpfPLBatchSepResources.SecondCondenser))
+                                else if (unitOperationType.Equals(WpfPLBatchSepResources.SecondCondenser))
                                 {
                                     _sVarPath = _sVarPath + "$" + tmpvwpath + "(-1)";
                                 }
