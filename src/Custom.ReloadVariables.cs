@@ -25,7 +25,6 @@ namespace WpfPLBatchSep
             // The list is rebuilt from empty on every call, so the grid always reflects only the
             // tree item selected now.
             List<Variablelist> Variables = new List<Variablelist>();
-            HashSet<Variablelist> hashSet = new HashSet<Variablelist>(Variables);
             // i counts the per-component child entries added so far, across every group in the
             // branch that runs.
             int i = 0;
@@ -40,10 +39,7 @@ namespace WpfPLBatchSep
             if (gcVariables == null)
                 return;
 
-            // n and m are the same cast of _nodeCxs, so whenever m is non-null, n is too. Later
-            // blocks rely on this when they test m but read n.Path.
             var n = _nodeCxs as CxsNode;
-            var m = _nodeCxs as CxsNode;
             // Stays empty when the node is null or the component lookup returns null, so
             // per-component rows then get no children.
             List<string> listsubname = new List<string>();
@@ -51,7 +47,7 @@ namespace WpfPLBatchSep
             // Stage results. Scalar rows come first, then per-component fractions, then holdups
             // and volumes, then the optional property, reaction and internals rows. The grid order
             // follows this sequence.
-            if (treeSelecteditem == (TreeViewItem)StageTVI) //图标里的组件对象的命名
+            if (treeSelecteditem == StageTVI) //图标里的组件对象的命名
             {
                 if (Variables.Count > 0)
                     Variables.Clear();
@@ -326,9 +322,9 @@ namespace WpfPLBatchSep
                 }
                 // The generation-rate row is shown only when the case defines at least one
                 // reaction.
-                if (m != null)
+                if (n != null)
                 {
-                    CxsCase newActiveCase = m.Case;
+                    CxsCase newActiveCase = n.Case;
                     var GetTypePath = n.Path;
                     // The lazy groups capture up to the second dot, so "Data.Blocks.B1" yields
                     // "Data.Blocks". The (:?\.) group allows an optional colon before that dot.
@@ -362,9 +358,9 @@ namespace WpfPLBatchSep
 
                 // Flooding and backup rows appear only when the block has at least one Column
                 // Internals subobject.
-                if (m != null)
+                if (n != null)
                 {
-                    CxsCase newActiveCase = m.Case;
+                    CxsCase newActiveCase = n.Case;
                     var GetTypePath = n.Path;
                     var responseList = newActiveCase.BatchGet(GetTypePath + ".Subobjects.Column Internals", "child_ids");
                     if (responseList != null)
@@ -385,7 +381,7 @@ namespace WpfPLBatchSep
             // Distillate receiver results: component fractions, total mass and moles, then
             // component mass and moles. The branches are mutually exclusive because the selected
             // item can equal only one node.
-            if (treeSelecteditem == (TreeViewItem)DistillateReceiversTVI)
+            if (treeSelecteditem == DistillateReceiversTVI)
             {
                 if (Variables.Count > 0)
                     Variables.Clear();
@@ -470,7 +466,7 @@ namespace WpfPLBatchSep
             }
             // Side-draw receivers list the same rows, in the same order, as distillate receivers.
             // The two must be kept in step.
-            if (treeSelecteditem == (TreeViewItem)SideDrawReceiverTVI)
+            if (treeSelecteditem == SideDrawReceiverTVI)
             {
                 if (Variables.Count > 0)
                     Variables.Clear();
@@ -551,7 +547,7 @@ namespace WpfPLBatchSep
                 rowscount = Variables.Count + i;
             }
             // Feeds have only scalar flow rows, so rowscount is just their count.
-            if (treeSelecteditem == (TreeViewItem)FeedsTVI)
+            if (treeSelecteditem == FeedsTVI)
             {
                 Variablelist tempRow45 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_MassFlow,
                                              null, null);

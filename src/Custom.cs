@@ -165,7 +165,6 @@ namespace WpfPLBatchSep
             _bHasInputDialog = true;
             if (_imgBitmap == null)
             {
-                Assembly a = Assembly.GetExecutingAssembly();
                 Stream s = Assembly.GetExecutingAssembly()
                   .GetManifestResourceStream("WpfPLBatchSep.Images.Custom1Plot.ico");
                 _imgBitmap = Image.FromStream(s);

@@ -117,7 +117,7 @@ namespace WpfPLBatchSep
 			}
 			set
 			{
-				_wizardPlot = (value as IHWizardPlot);
+				_wizardPlot = value as IHWizardPlot;
 			}
 		}
 
@@ -364,8 +364,8 @@ namespace WpfPLBatchSep
 				ierror = 1;
 				return;
 			}
-			_context = (HNode as IHNode);
-			_wizardPlot = (HWizardPlot as IHWizardPlot);
+			_context = HNode as IHNode;
+			_wizardPlot = HWizardPlot as IHWizardPlot;
 			_bHasInputDialog = false;
 			int nStage = GetNStage();
 			string blockID = GetBlockID();

@@ -422,8 +422,8 @@ namespace WpfPLBatchSep
                 ierror = 1;
                 return;
             }
-            _context = (HNode as IHNode);
-            _wizardPlot = (HWizardPlot as IHWizardPlot);
+            _context = HNode as IHNode;
+            _wizardPlot = HWizardPlot as IHWizardPlot;
             GetNStage();
             GetBlockID();
         }

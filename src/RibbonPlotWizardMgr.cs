@@ -116,7 +116,7 @@ namespace WpfPLBatchSep
 			_asm = Assembly.GetExecutingAssembly();
 			// The resource name must match the embedded file's namespace and path, or the stream
 			// is null and construction fails.
-			using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Text.BatchSeppwr.txt")))
+			using (StreamReader sr = new StreamReader(_asm.GetManifestResourceStream("WpfPLBatchSep.Text.BatchSeppwr.txt")))
 			{
 				_lspwrTypes.Clear();
 				_pwrParser.ParsePwrFile(sr, ref _lspwrTypes);
@@ -132,63 +132,51 @@ namespace WpfPLBatchSep
 				// never report data.
 				if (sTagId == supportedTypes[0])
 				{
-					IRibbonPlotWizardType potTemp = new PotTemperature();
-					_dicTagIdToPlotType.Add(sTagId, potTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotTemperature());
 				}
 				else if (sTagId == supportedTypes[1])
 				{
-					IRibbonPlotWizardType potPressureTemp = new PotPressure();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotPressure());
 				}
 				else if (sTagId == supportedTypes[2])
 				{
-					IRibbonPlotWizardType potPressureTemp = new PotComposition();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotComposition());
 				}
 				else if (sTagId == supportedTypes[3])
 				{
-					IRibbonPlotWizardType potPressureTemp = new ReceiverComposition();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new ReceiverComposition());
 				}
 				else if (sTagId == supportedTypes[4])
 				{
-					IRibbonPlotWizardType potPressureTemp = new PotHoldup();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotHoldup());
 				}
 				else if (sTagId == supportedTypes[5])
 				{
-					IRibbonPlotWizardType potPressureTemp = new ReceiverHoldup();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new ReceiverHoldup());
 				}
 				else if (sTagId == supportedTypes[6])
 				{
-					IRibbonPlotWizardType potPressureTemp = new PotDuty();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotDuty());
 				}
 				else if (sTagId == supportedTypes[7])
 				{
-					IRibbonPlotWizardType potPressureTemp = new PotReactionRates();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new PotReactionRates());
 				}
 				else if (sTagId == supportedTypes[8])
 				{
-					IRibbonPlotWizardType potPressureTemp = new Temperature();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new Temperature());
 				}
 				else if (sTagId == supportedTypes[9])
 				{
-					IRibbonPlotWizardType potPressureTemp = new Pressure();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new Pressure());
 				}
 				else if (sTagId == supportedTypes[10])
 				{
-					IRibbonPlotWizardType potPressureTemp = new Composition();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new Composition());
 				}
 				else if (sTagId == supportedTypes[11])
 				{
-					IRibbonPlotWizardType potPressureTemp = new Custom();
-					_dicTagIdToPlotType.Add(sTagId, potPressureTemp);
+					_dicTagIdToPlotType.Add(sTagId, new Custom());
 				}
 
 			}
