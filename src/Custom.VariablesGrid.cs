@@ -1,39 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.Serialization.Json;
-using System.Collections.Generic;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Markup;
-using System.Windows.Media;
-using /* global */ AspenTech.AspenPlus.Infrastructure;
-using System.IO;
-using System.Runtime.Serialization.Json;
-using AspenTech.Engineering.GridControls;
-using System.Windows.Media.TextFormatting;
 using System.ComponentModel;
+using System.Windows.Controls;
+using AspenTech.AspenPlus.Infrastructure;
+using AspenTech.Engineering.GridControls;
 using AspenTech.AspenPlus.Localization.WpfPlotWizards;
-using DataTable = AspenTech.Engineering.GridControls.DataTable;
-using DataColumn = AspenTech.Engineering.GridControls.DataColumn;
-using DataRow = AspenTech.Engineering.GridControls.DataRow;
-using Char = System.Char;
-using String = System.String;
-using File = System.IO.File;
-using Application = System.Windows.Application;
-using System.Windows.Media;
-using Color = System.Windows.Media.Color;
-using Brushes = System.Windows.Media.Brushes;
-using FontFamily = System.Windows.Media.FontFamily;
-
 
 namespace WpfPLBatchSep
 {
     /// <summary>
     /// Custom time plot: the variable grid's table, built from the variable list.
     /// </summary>
-    public partial class Custom : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, IRibbonPlotWizardType
+    public partial class Custom : UserControl, INotifyPropertyChanged, IRibbonPlotWizardType
     {
         DataTable CreateGridControl_Variables(List<Variablelist> entire_vlist, int count)
         {
