@@ -436,7 +436,7 @@ namespace WpfPLBatchSep
         RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
         {
             if ((sField.CompareTo(_stageOrderFieldId) == 0) || (sField.CompareTo(_stageOnFieldId) == 0))
-                return RibbonControlType.Combo;
+                return RibbonControlType.ComboBox;
             else
                 return RibbonControlType.None;
         }

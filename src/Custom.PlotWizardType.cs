@@ -310,7 +310,7 @@ namespace WpfPLBatchSep
             // a plain control.
             if (sField.CompareTo(_stageOrderFieldId) == 0 || sField.CompareTo(_stageOnFieldId) == 0)
             {
-                return RibbonControlType.Combo;
+                return RibbonControlType.ComboBox;
             }
             return RibbonControlType.Control;
         }

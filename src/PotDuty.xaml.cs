@@ -259,7 +259,7 @@ namespace WpfPLBatchSep
         AspenTech.AspenPlus.Infrastructure.RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
         {
             // Every field, known or not, is shown as a drop-down list.
-            return RibbonControlType.DropDownList;
+            return RibbonControlType.ComboBox;
         }
 
         void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal) { }

@@ -367,7 +367,7 @@ namespace WpfPLBatchSep
         }
         RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
         {
-            return RibbonControlType.COMBOBOX;
+            return RibbonControlType.ComboBox;
         }
         void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal)
         {

@@ -285,7 +285,7 @@ namespace WpfPLBatchSep
 
 		RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
 		{
-			return RibbonControlType.TEXTBOX;
+			return RibbonControlType.TextBox;
 		}
 
 		void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal)

@@ -298,7 +298,7 @@ namespace WpfPLBatchSep
 				return RibbonControlType.ComboBox;
 			}
 
-			return RibbonControlType.EditBox;
+			return RibbonControlType.TextBox;
 		}
 
 		void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal)

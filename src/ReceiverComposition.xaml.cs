@@ -377,7 +377,7 @@ namespace WpfPLBatchSep
 
         RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
         {
-            return RibbonControlType.Text;
+            return RibbonControlType.TextBox;
         }
 
         void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal)

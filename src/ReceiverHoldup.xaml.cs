@@ -363,7 +363,7 @@ namespace WpfPLBatchSep
 
 		RibbonControlType IRibbonPlotWizardType.GetFieldCtrlType(string sField)
 		{
-			return RibbonControlType.TEXTBOX;
+			return RibbonControlType.TextBox;
 		}
 
 		void IRibbonPlotWizardType.GetFieldStyle(string sFieldName, ref string sCurrentVal)

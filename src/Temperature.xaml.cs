@@ -300,7 +300,7 @@ namespace WpfPLBatchSep
                     sField.CompareTo(_stageOrderFieldId) == 0 ||
                     sField.CompareTo(_stageOnFieldId) == 0)
             {
-                return RibbonControlType.DropDown;
+                return RibbonControlType.ComboBox;
             }
             return RibbonControlType.TextBox;
         }

@@ -288,7 +288,7 @@ namespace WpfPLBatchSep
             sField.CompareTo(this._timeOnFieldId) == 0 ||
             sField.CompareTo(this._timeOrderFieldId) == 0) 
             {
-                return RibbonControlType.ComboRibbonBox;
+                return RibbonControlType.ComboBox;
             }
             else
             {

@@ -11,20 +11,12 @@ namespace AspenTech.AspenPlus.Infrastructure
         OK = 0
     }
 
-    /// <summary>How the ribbon shows a field; several names stand for the same kind of control.</summary>
+    /// <summary>How the ribbon shows a field.</summary>
     public enum RibbonControlType
     {
         None = 0,
         TextBox = 1,
-        TEXTBOX = TextBox,
-        EditBox = TextBox,
-        Text = TextBox,
         ComboBox = 2,
-        COMBOBOX = ComboBox,
-        Combo = ComboBox,
-        ComboRibbonBox = ComboBox,
-        DropDown = ComboBox,
-        DropDownList = ComboBox,
         ButtonRibbonBox = 3,
         Control = 4,
         BXML = 5
