@@ -237,13 +237,13 @@ namespace WpfPLBatchSep
 			int result = 0;
 			if (_nodeCxs is CxsNode cxsNode)
 			{
-				CxsCase @case = cxsNode.Case;
-				string input = $"{cxsNode.Path}.Input.NSTAGE";
+				CxsCase cxsCase = cxsNode.Case;
+				string path = $"{cxsNode.Path}.Input.NSTAGE";
 				// BatchGet runs twice, once for the null test and once for the value. The cast to
 				// int throws if the value is non-null but not a boxed int.
-				if (@case.BatchGet(input, "value") != null)
+				if (cxsCase.BatchGet(path, "value") != null)
 				{
-					result = (int)@case.BatchGet(input, "value");
+					result = (int)cxsCase.BatchGet(path, "value");
 				}
 			}
 			return result;
@@ -305,25 +305,23 @@ namespace WpfPLBatchSep
 			// BlockTitle carries the "%ID%" token, which is replaced by the block ID; an empty ID
 			// leaves the title without a name.
 			_sTitle = _sTitle.Replace("%ID%", blockID);
-			string text = _sTitle;
 			// Keeps only the text after the first ':' of the tab title for the plot title; with no
 			// ':' IndexOf gives -1, so Substring(0) keeps the whole title.
-			int num = text.IndexOf(':');
-			text = text.Substring(num + 1);
-			string text2 = "";
+			string title = _sTitle.Substring(_sTitle.IndexOf(':') + 1);
+			string sConfig = "";
 			// Config is a '!'-separated list of "Key:$Value" pairs. A block ID or title holding
 			// '!' or ":$" would run into the next pair.
-			text2 = text2 + "Type:$" + sTimePlot;
-			text2 += "!VarPaths:$T(*)";
+			sConfig = sConfig + "Type:$" + sTimePlot;
+			sConfig += "!VarPaths:$T(*)";
 			// Zero when the node is not a CxsNode or NSTAGE has no value, so the plot gets
 			// "nStage:$0".
-			text2 = text2 + "!nStage:$" + nStage.ToString();
-			text2 = text2 + "!PlotTitle:$" + text;
-			text2 = text2 + "!YAxisNames:$" + _sYAxisName;
-			text2 = text2 + "!BlockPath:$" + blockID;
-			text2 = text2 + "!TabTitle:$" + _sTitle;
-			text2 += "!PlotSettings:$<Scpc ShowMultipleYAxes=\"true\">\r\n\t                    <OtherSettings>\r\n\t\t                    <ShowTitle>true</ShowTitle>\r\n\t\t                    <ShowLegend>false</ShowLegend>\r\n\t                    </OtherSettings>\r\n                    </Scpc>";
-			_currentConfigValue = text2;
+			sConfig = sConfig + "!nStage:$" + nStage.ToString();
+			sConfig = sConfig + "!PlotTitle:$" + title;
+			sConfig = sConfig + "!YAxisNames:$" + _sYAxisName;
+			sConfig = sConfig + "!BlockPath:$" + blockID;
+			sConfig = sConfig + "!TabTitle:$" + _sTitle;
+			sConfig += "!PlotSettings:$<Scpc ShowMultipleYAxes=\"true\">\r\n\t                    <OtherSettings>\r\n\t\t                    <ShowTitle>true</ShowTitle>\r\n\t\t                    <ShowLegend>false</ShowLegend>\r\n\t                    </OtherSettings>\r\n                    </Scpc>";
+			_currentConfigValue = sConfig;
 		}
 
 		void IRibbonPlotWizardType.GetConfigData(ref string sConfigValue)
@@ -372,16 +370,16 @@ namespace WpfPLBatchSep
 			_sYAxisName = WpfPLBatchSepResources.PotTemperature;
 			_sTitle = WpfPLBatchSepResources.BlockTitle + WpfPLBatchSepResources.PotTemperature;
 			_sTitle = _sTitle.Replace("%ID%", blockID);
-			string text = "";
-			text = text + "Type:$" + sTimePlot;
-			text += "!VarPaths:$T(*)";
-			text = text + "!nStage:$" + nStage.ToString();
-			text = text + "!PlotTitle:$" + WpfPLBatchSepResources.PotTemperature;
-			text = text + "!YAxisNames:$" + _sYAxisName;
-			text = text + "!BlockPath:$" + blockID;
-			text = text + "!TabTitle:$" + _sTitle;
-			text += "!PlotSettings:$<Scpc ShowMultipleYAxes=\"true\">\r\n\t                    <OtherSettings>\r\n\t\t                    <ShowTitle>true</ShowTitle>\r\n\t\t                    <ShowLegend>false</ShowLegend>\r\n\t                    </OtherSettings>\r\n                    </Scpc>";
-			_currentConfigValue = text;
+			string sConfig = "";
+			sConfig = sConfig + "Type:$" + sTimePlot;
+			sConfig += "!VarPaths:$T(*)";
+			sConfig = sConfig + "!nStage:$" + nStage.ToString();
+			sConfig = sConfig + "!PlotTitle:$" + WpfPLBatchSepResources.PotTemperature;
+			sConfig = sConfig + "!YAxisNames:$" + _sYAxisName;
+			sConfig = sConfig + "!BlockPath:$" + blockID;
+			sConfig = sConfig + "!TabTitle:$" + _sTitle;
+			sConfig += "!PlotSettings:$<Scpc ShowMultipleYAxes=\"true\">\r\n\t                    <OtherSettings>\r\n\t\t                    <ShowTitle>true</ShowTitle>\r\n\t\t                    <ShowLegend>false</ShowLegend>\r\n\t                    </OtherSettings>\r\n                    </Scpc>";
+			_currentConfigValue = sConfig;
 		}
 
 		public void UpdateWizardData()
