@@ -301,7 +301,7 @@ namespace WpfPLBatchSep
 
         private string GetBlockID()
         {
-            string sMid = "";
+            string sBlockID = "";
 
             if (_nodeCxs is CxsNode)
             {
@@ -321,14 +321,14 @@ namespace WpfPLBatchSep
                     foreach (string s in REMOVETEXT)
                         path = path.Replace(s, "");
 
-                    sMid = path.TrimEnd('.');
+                    sBlockID = path.TrimEnd('.');
                 }
                 catch
                 {
                 }
             }
 
-            return sMid;
+            return sBlockID;
         }
 
 		private void InitDialogSettings()
@@ -536,7 +536,7 @@ namespace WpfPLBatchSep
             _wizardPlot = HWizardPlot as IHWizardPlot;
             string validphases = "";
 			int nstage = GetNStage();
-			string sMid = GetBlockID();
+			string sBlockID = GetBlockID();
 			switch (validphases)
             {
 				case "Vapor-Liquid":
@@ -694,11 +694,11 @@ namespace WpfPLBatchSep
 		
 			int nSelCurves = _selectedCurves.Count;
 			int nstage = GetNStage();
-			string sMid = GetBlockID();
+			string sBlockID = GetBlockID();
 			
 			// All four are needed to build a profile; if any is missing the method returns an
 			// empty string, and that is what is stored as the config value.
-			if (nSelCurves > 0 && !string.IsNullOrEmpty(_VarName) && nstage > 0 && !string.IsNullOrEmpty(sMid))
+			if (nSelCurves > 0 && !string.IsNullOrEmpty(_VarName) && nstage > 0 && !string.IsNullOrEmpty(sBlockID))
 			{
 				_sProfileConfig = sProfilePlot;
 				var pathwithout = string.Empty;
@@ -728,7 +728,7 @@ namespace WpfPLBatchSep
 				
 				// The title templates may hold %ID% for the block ID and %TID% for the basis text;
 				// both are replaced in place, so later calls find no markers left.
-				_sTitle = _sTitle.Replace("%ID%", sMid);
+				_sTitle = _sTitle.Replace("%ID%", sBlockID);
 				_sTitle = _sTitle.Replace("%TID%", _sTitleID);
 				sPlotName = _sTitle;
 				int iPos = sPlotName.IndexOf(':');
@@ -744,7 +744,7 @@ namespace WpfPLBatchSep
 				sProfileConfig += "!nStage:$" + nstage.ToString();
 				sProfileConfig += "!PlotTitle:$" + sPlotName;
 				sProfileConfig += "!YAxisNames:" + sOutInput;
-				sProfileConfig += "!BlockPath:$" + sMid;
+				sProfileConfig += "!BlockPath:$" + sBlockID;
 				sProfileConfig += "!TabTitle:$" + _sTitle;
 				sProfileConfig += "!PlotSettings:$" + 
 	                    @"<Scpc ShowMultipleYAxes=""false"">

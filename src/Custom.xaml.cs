@@ -194,8 +194,8 @@ namespace WpfPLBatchSep
             string[] strs = ConfigString.Split(';');
             // Phase flags
             int j = 0;
-            string strT = strs[j].Substring(strs[j].IndexOf('=') + 1);
-            Int16 phaseOption = Convert.ToInt16(strT);
+            string sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
+            Int16 phaseOption = Convert.ToInt16(sValue);
             // The saved index is used directly as a list index and as a column of _varNames. It
             // must lie between 0 and 3.
             _phaseRadBtnList[phaseOption].IsChecked = true;
@@ -204,28 +204,28 @@ namespace WpfPLBatchSep
             node = _context.FindNode(_varNames[0, phaseOption]);
 
             j += 1;
-            strT = strs[j].Substring(strs[j].IndexOf('=') + 1);
-            string[] splits = strT.Split(',');
+            sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
+            string[] splits = sValue.Split(',');
             foreach (string s in splits)
             {
                 _phaseRadBtnList[Convert.ToInt16(s)].IsEnabled = true;
             }
 
             j += 1;
-            strT = strs[j].Substring(strs[j].IndexOf('=') + 1);
-            _basisRadBtnList[Convert.ToInt16(strT)].IsChecked = true;
+            sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
+            _basisRadBtnList[Convert.ToInt16(sValue)].IsChecked = true;
 
             j += 1;
-            strT = strs[j].Substring(strs[j].IndexOf('=') + 1);
-            string[] strsplits = strT.Split(',');
+            sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
+            string[] strsplits = sValue.Split(',');
             foreach (string s in strsplits)
             {
                 _basisRadBtnList[Convert.ToInt16(s)].IsEnabled = true;
             }
             j += 1;
-            strT = strs[j].Substring(strs[j].IndexOf('=') + 1);
+            sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
 
-            string[] allCurvenames = strT.Split(',');
+            string[] allCurvenames = sValue.Split(',');
             var namelist = new List<string>();
             // The list of available curves is replaced only when the node has labelled
             // sub-elements. Otherwise the selection below is applied to whatever curves the list
@@ -256,8 +256,8 @@ namespace WpfPLBatchSep
             // The saved check-all flag is applied last, after the individual selection, so it has
             // the final say.
             j += 1;
-            strT = strs[j].Substring((strs[j].IndexOf('=') + 1));
-            CurveList.IsCheckAll = Convert.ToBoolean(strT);
+            sValue = strs[j].Substring((strs[j].IndexOf('=') + 1));
+            CurveList.IsCheckAll = Convert.ToBoolean(sValue);
         }
 
         #endregion

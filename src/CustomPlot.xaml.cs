@@ -609,14 +609,14 @@ namespace WpfPLBatchSep
             if (varName != "")
             {
                 // Get the list of selected curves / compounds
-                List<string> strCurveAl = new List<string>(CurveList.GetSelectedCurves());
-                int nCurves = strCurveAl.Count;
+                List<string> selectedCurves = new List<string>(CurveList.GetSelectedCurves());
+                int nCurves = selectedCurves.Count;
 
                 _VarName = varName;
                 _selectedCurves.Clear();
                 for (int i = 0; i < nCurves; i++)			
                 {
-                    _selectedCurves.Add((string)strCurveAl[i]);
+                    _selectedCurves.Add((string)selectedCurves[i]);
                 }
                 // Next, get number of stages
                 int nStage = GetNStage();
@@ -629,7 +629,7 @@ namespace WpfPLBatchSep
 
                 for (int i = 0; i < nCurves; i++)
                 {
-                    string compName = (string)strCurveAl[i];
+                    string compName = (string)selectedCurves[i];
                     _wizardPlot.PlotVal.set_Label(i, compName);
 
 					// Each key names the variable and quotes the component, e.g. varName "X" and
@@ -675,7 +675,7 @@ namespace WpfPLBatchSep
         private string GetTimeConfig()
         {
             string retConfig = string.Empty;
-            string als = string.Empty;
+            string varPaths = string.Empty;
             string xlabels = string.Empty;
 
             _sProfileConfig = string.Empty;
@@ -696,7 +696,7 @@ namespace WpfPLBatchSep
                     // Each path has the form Var(*,component). For example, X with ETHANOL gives
                     // X(*,ETHANOL).
                     string varName = _VarName + "(*," + compName +")";
-                    als = als + "$" + varName;
+                    varPaths = varPaths + "$" + varName;
                     // Each profile entry adds the stage count after a '$', e.g.
                     // "!X(*,ETHANOL)$12". Only the VarPaths list leaves the count out.
                     varName = varName + "$" + nStage.ToString();
@@ -723,7 +723,7 @@ namespace WpfPLBatchSep
                 // Fields are separated by '!' and each value is introduced by '$'. VarPaths and
                 // YAxisNames hold one '$' entry per curve.
                 retConfig += "Type:$" + sProfilePlot;             
-                retConfig += "!VarPaths:" + als;
+                retConfig += "!VarPaths:" + varPaths;
                 retConfig += "!nStage:$" + nStage.ToString();
                 retConfig += "!PlotTitle:$" + title;             
                 retConfig += "!YAxisNames:" + xlabels;              
@@ -885,12 +885,12 @@ namespace WpfPLBatchSep
 
             //Get the list of selected curves / compounds
             s.Append("CompSelection=");
-            List<string> strCurveAl = new List<string>(CurveList.GetSelectedCurves());
-            int nCurves = strCurveAl.Count;
+            List<string> selectedCurves = new List<string>(CurveList.GetSelectedCurves());
+            int nCurves = selectedCurves.Count;
             for (int i = 0; i < nCurves; i++)
             {
                 if (i > 0) s.Append(",");
-                string compName = (string)strCurveAl[i];
+                string compName = (string)selectedCurves[i];
                 s.Append(compName);
 
             }
@@ -911,38 +911,38 @@ namespace WpfPLBatchSep
             // Fields are read by position and the keys are ignored. An empty or short string makes
             // Convert or the indexing throw.
             string[] splitSettings = ConfigString.Split(';');
-            int sett = 0;
-            string value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=')+1);
+            int iSetting = 0;
+            string value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=')+1);
             int phase = Convert.ToInt16(value);
             _phaseRadBtnList[phase].IsChecked = true;
             // The component list comes from the mole-basis variable for the chosen phase, whatever
             // basis is saved.
             sPhaseNodeToFind =_context.FindNode(this._varNames[0,phase]);
-            sett++;
+            iSetting++;
 
-            value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=') + 1);
+            value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=') + 1);
             string[] phaseEnableArray = value.Split(',');
             foreach (string s in phaseEnableArray)
             {
                     _phaseRadBtnList[Convert.ToInt16(s)].IsEnabled = true;
             }
-            sett++;
+            iSetting++;
 
 
-            value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=') + 1);
+            value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=') + 1);
             int basis = Convert.ToInt16(value);
             _basisRadBtnList[basis].IsChecked = true;
-            sett++;
+            iSetting++;
 
-            value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=') + 1);
+            value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=') + 1);
             string[] baseEnableArray = value.Split(',');
             foreach (string s in baseEnableArray)
             {
                     _basisRadBtnList[Convert.ToInt16(s)].IsEnabled = true;
             }
-            sett++;
+            iSetting++;
 
-            value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=') + 1);
+            value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=') + 1);
             string[] items = value.Split(',');
             List<string> curves = new List<string>();
              
@@ -968,9 +968,9 @@ namespace WpfPLBatchSep
                 curveSet.Add(s);
             }
             CurveList.SetSelectedCurves(curveSet.ToArray());
-            sett++;
+            iSetting++;
 
-            value = splitSettings[sett].Substring(splitSettings[sett].IndexOf('=') + 1);
+            value = splitSettings[iSetting].Substring(splitSettings[iSetting].IndexOf('=') + 1);
             // CheckAll is applied last, after the selection has been set.
             CurveList.IsCheckAll =Convert.ToBoolean( value);
 

@@ -232,18 +232,18 @@ namespace WpfPLBatchSep
         private int GetNStage()
         {
             int iStage = 0;
-            CxsNode nd = _nodeCxs as CxsNode;
-            if (nd != null)
+            CxsNode node = _nodeCxs as CxsNode;
+            if (node != null)
             {
-                CxsCase cs = nd.Case;
-                string path = nd.Path;
+                CxsCase nodeCase = node.Case;
+                string path = node.Path;
                 string sPath = path + ".Input.NSTAGE";
                 // A null value means NSTAGE has not been set. In that case the stage count stays
                 // 0, and GetTimeConfig then produces no config.
-                if (cs.BatchGet(sPath, "value") != null)
+                if (nodeCase.BatchGet(sPath, "value") != null)
                 {
                     // This cast unboxes, so it throws if BatchGet returns a non-int type.
-                    iStage = (int)cs.BatchGet(sPath, "value");
+                    iStage = (int)nodeCase.BatchGet(sPath, "value");
                 }
             }
             return iStage;
@@ -252,11 +252,11 @@ namespace WpfPLBatchSep
         private string GetBlockID()
         {
             string ID = "";
-            CxsNode nd = _nodeCxs as CxsNode;
-            if (nd != null)
+            CxsNode node = _nodeCxs as CxsNode;
+            if (node != null)
             {
-                CxsCase cs = nd.Case;
-                string path = nd.Path;
+                CxsCase nodeCase = node.Case;
+                string path = node.Path;
                 // Stripping these prefixes leaves the block's own name. For example,
                 // "Top.appModelV8.Blocks.B1." becomes "B1". Replace removes every occurrence, not
                 // only the leading one, so a block name containing one of these strings would be
@@ -285,11 +285,11 @@ namespace WpfPLBatchSep
         /// </summary>
         private void InitCurveList()
         {
-            CxsNode nd = _nodeCxs as CxsNode;
-            if (nd != null)
+            CxsNode node = _nodeCxs as CxsNode;
+            if (node != null)
             {
-                CxsCase cs = nd.Case;
-                string path = nd.Path;
+                CxsCase nodeCase = node.Case;
+                string path = node.Path;
 
                 // The components node is a sibling of "Blocks" under the same model root, so the
                 // path is cut just before "Blocks". If the path has no "Blocks", IndexOf returns
@@ -297,7 +297,7 @@ namespace WpfPLBatchSep
                 int iIndex = path.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
                 string sPath = path.Substring(0, iIndex);
                 sPath += @"Components.Specifications.Input.TYPE";
-                var oComponentList = cs.BatchGet(sPath, "child_ids");
+                var oComponentList = nodeCase.BatchGet(sPath, "child_ids");
                 if (oComponentList != null)
                 {
                     // child_ids comes back as one whitespace-separated string. Splitting on any

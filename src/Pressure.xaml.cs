@@ -261,22 +261,22 @@ namespace WpfPLBatchSep
 			if (node != null)
 			{
 				CxsCase m_oCase = node.Case;
-				string nodeO_path = node.Path;
+				string path = node.Path;
 				// Known tree prefixes are removed, so the remaining path is used as the block ID.
 				// Because Replace removes every match, a block name that contains one of these
 				// strings is also cut.
 				try
 				{
-					List<string> okey = new List<string>();
-					okey.Add("Top.appModelV8.");
-					okey.Add("Blocks.");
-					okey.Add("Data.");
-					okey.Add("Controllers.");
-					foreach (string key in okey)
+					List<string> prefixes = new List<string>();
+					prefixes.Add("Top.appModelV8.");
+					prefixes.Add("Blocks.");
+					prefixes.Add("Data.");
+					prefixes.Add("Controllers.");
+					foreach (string prefix in prefixes)
 					{
-						nodeO_path = nodeO_path.Replace(key, "");
+						path = path.Replace(prefix, "");
 					}
-					sID = nodeO_path.TrimEnd('.');
+					sID = path.TrimEnd('.');
 				}
 				catch
 				{ }

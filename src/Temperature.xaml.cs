@@ -360,11 +360,11 @@ namespace WpfPLBatchSep
             // %ID% in the localized title template is replaced by the block id.
             _sTitle = _sTitle.Replace("%ID%", id);
 
-            string tablT = _sTitle;
+            string title = _sTitle;
             // The plot title is the text after the first ':' of the tab title. If there is no ':',
             // IndexOf returns -1 and the whole title is kept.
-            int idx = tablT.IndexOf(':');
-            tablT = tablT.Substring(idx + 1);
+            int idx = title.IndexOf(':');
+            title = title.Substring(idx + 1);
 
             // The config string is a list of Key:$Value pairs separated by '!'. A ':' or '!'
             // inside the title or block id is not escaped.
@@ -372,7 +372,7 @@ namespace WpfPLBatchSep
             configString += "Type:$" + sProfilePlot;
             configString += "!VarPaths:$T(*)";
             configString += "!nStage:$" + nStage.ToString();
-            configString += "!PlotTitle:$" + tablT;
+            configString += "!PlotTitle:$" + title;
             configString += "!YAxisNames:$" + _sYAxisName;
             configString += "!BlockPath:$" + id;
             configString += "!TabTitle:$" + _sTitle;
