@@ -791,7 +791,7 @@ namespace WpfPLBatchSep
                 CurveList.SetSelectedCurves(selectedCurves);
             }
 
-            e.CanExecute = ((nSelected == 0) ? false : true);
+            e.CanExecute = nSelected != 0;
         }
 
         private void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)

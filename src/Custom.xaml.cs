@@ -334,7 +334,7 @@ namespace WpfPLBatchSep
                 CurveList.SetSelectedCurves(names);
             }
             // OK is available only while at least one curve is selected.
-            e.CanExecute = (numSelectedCurves == 0) ? false : true;
+            e.CanExecute = numSelectedCurves != 0;
         }
 
         private void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)

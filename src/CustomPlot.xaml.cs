@@ -770,7 +770,7 @@ namespace WpfPLBatchSep
                 // cleared, because clearing it could otherwise change the checked items.
                 CurveList.SetSelectedCurves(chklst);
             }
-		    e.CanExecute = (chk == 0) ? false : true;
+		    e.CanExecute = chk != 0;
 		}
 
 		void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)

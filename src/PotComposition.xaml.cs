@@ -669,7 +669,7 @@ namespace WpfPLBatchSep
             }
 
 
-            e.CanExecute = ((iOut == 0) ? false : true);
+            e.CanExecute = iOut != 0;
         }
 
         private void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)

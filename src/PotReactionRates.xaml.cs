@@ -543,7 +543,7 @@ namespace WpfPLBatchSep
                 // is captured first and then restored.
                 CurveList.SetSelectedCurves(selectedCurves);
             }
-            e.CanExecute = (selectCount == 0) ? false : true;
+            e.CanExecute = selectCount != 0;
         }
 
         void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)

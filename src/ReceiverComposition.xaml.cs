@@ -593,7 +593,7 @@ namespace WpfPLBatchSep
                 CurveList.IsCheckAll = false;
                 CurveList.SetSelectedCurves(temp);
             }
-            e.CanExecute = (nCount == 0) ? false : true;
+            e.CanExecute = nCount != 0;
         }
 
         /// <summary>

@@ -555,7 +555,7 @@ namespace WpfPLBatchSep
                 // restored afterwards.
                 CurveList.SetSelectedCurves(selectedItems);
             }
-            e.CanExecute = iCount > 0 ? true : false;
+            e.CanExecute = iCount > 0;
         }
 
         private void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e) // Upon click of cancel button

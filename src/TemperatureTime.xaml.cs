@@ -504,7 +504,7 @@ namespace WpfPLBatchSep
                 }
             }
 
-            e.CanExecute = checkedCnt == 0 ? false : true;
+            e.CanExecute = checkedCnt != 0;
         }
 
         private void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)
