@@ -256,7 +256,7 @@ namespace WpfPLBatchSep
             // The saved check-all flag is applied last, after the individual selection, so it has
             // the final say.
             j += 1;
-            sValue = strs[j].Substring((strs[j].IndexOf('=') + 1));
+            sValue = strs[j].Substring(strs[j].IndexOf('=') + 1);
             CurveList.IsCheckAll = Convert.ToBoolean(sValue);
         }
 

@@ -616,7 +616,7 @@ namespace WpfPLBatchSep
                 _selectedCurves.Clear();
                 for (int i = 0; i < nCurves; i++)			
                 {
-                    _selectedCurves.Add((string)selectedCurves[i]);
+                    _selectedCurves.Add(selectedCurves[i]);
                 }
                 // Next, get number of stages
                 int nStage = GetNStage();
@@ -629,7 +629,7 @@ namespace WpfPLBatchSep
 
                 for (int i = 0; i < nCurves; i++)
                 {
-                    string compName = (string)selectedCurves[i];
+                    string compName = selectedCurves[i];
                     _wizardPlot.PlotVal.set_Label(i, compName);
 
 					// Each key names the variable and quotes the component, e.g. varName "X" and
@@ -890,7 +890,7 @@ namespace WpfPLBatchSep
             for (int i = 0; i < nCurves; i++)
             {
                 if (i > 0) s.Append(",");
-                string compName = (string)selectedCurves[i];
+                string compName = selectedCurves[i];
                 s.Append(compName);
 
             }

@@ -192,8 +192,7 @@ namespace WpfPLBatchSep
                     dynamic dynVal = dynHead.Pot.T.ValidValues("units");
                     foreach (var unit in dynVal)
                     {
-                        string c = (string)unit;
-                        lstUnit.Add(c);
+                        lstUnit.Add((string)unit);
                     }
                     return lstUnit;
                 }
