@@ -187,15 +187,15 @@ namespace WpfPLBatchSep
 			// set; any other field, or no context, returns null, not an empty list.
 			if (sFieldName.CompareTo(_tempUnitFieldId) == 0 && _mvarControlContext != null)
 			{
-				List<string> list = new List<string>();
-				IEnumerable enumerable = _mvarControlContext.Pot.T.ValidValues("units");
+				List<string> units = new List<string>();
+				IEnumerable validValues = _mvarControlContext.Pot.T.ValidValues("units");
 				// Each value from ValidValues is cast to string as it is read; a non-string
 				// element throws.
-				foreach (string item in enumerable)
+				foreach (string unit in validValues)
 				{
-					list.Add(item);
+					units.Add(unit);
 				}
-				return list;
+				return units;
 			}
 			return null;
 		}

@@ -471,8 +471,7 @@ namespace WpfPLBatchSep
             int i = 0;
             foreach (dynamic item in ACMProf)
             {
-                double item2 = (double)item;
-                val[i] = item2;
+                val[i] = (double)item;
                 i += 1;
             }
         }
