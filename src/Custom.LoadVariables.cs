@@ -10,7 +10,7 @@ using System.ComponentModel;
 using AspenTech.AspenPlus.Localization;
 using System.Text.RegularExpressions;
 using System.IO;
-using WpfPLBatchSepResources = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources;
+using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 
 namespace WpfPLBatchSep
 {

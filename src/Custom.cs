@@ -173,7 +173,7 @@ namespace WpfPLBatchSep
             CommandBinding commandBindingCancel = new CommandBinding(CancelCommand, ExecuteCancelCommand);
             CommandBindings.Add(commandBindingOk);
             CommandBindings.Add(commandBindingCancel);
-            CurveList.Header = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.Select_Comp;
+            CurveList.Header = WpfPLBatchSepResources.Select_Comp;
         }
 
         #region Stages

@@ -9,7 +9,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using PLResource = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources;
+using AspenTech.AspenPlus.Localization.WpfPlotWizards;
 using WpfPLControls;
 using AspenTech.AspenPlus.MMControls;
 using AspenTech.Engineering.GridControls.EventArgs;
@@ -36,19 +36,19 @@ namespace WpfPLBatchSep
 
             //Initial Title
             _strTitle = new string[] {
-                PLResource.Composition_Title_VaporA + " " + PLResource.Profile,
-                PLResource.Composition_Title_LiquidA + " "+ PLResource.Profile,
-                PLResource.Composition_Title_1stLiquidA + " "+ PLResource.Profile,
-                PLResource.Composition_Title_2ndLiquidA + " "+ PLResource.Profile};
+                WpfPLBatchSepResources.Composition_Title_VaporA + " " + WpfPLBatchSepResources.Profile,
+                WpfPLBatchSepResources.Composition_Title_LiquidA + " "+ WpfPLBatchSepResources.Profile,
+                WpfPLBatchSepResources.Composition_Title_1stLiquidA + " "+ WpfPLBatchSepResources.Profile,
+                WpfPLBatchSepResources.Composition_Title_2ndLiquidA + " "+ WpfPLBatchSepResources.Profile};
 
             //Flow Basis
-            _strTBasis = new string[] { PLResource.Mole, PLResource.Mass };
+            _strTBasis = new string[] { WpfPLBatchSepResources.Mole, WpfPLBatchSepResources.Mass };
 
             //Yaxis Title
             _strYTitle = new string[] { "Y", "X", "X1", "X2" };
 
             //Yaxis Mole/Mass Title
-            _strYAxisTitle = new string[] { PLResource.Composition_Title_Mole, PLResource.Composition_Title_Mass };
+            _strYAxisTitle = new string[] { WpfPLBatchSepResources.Composition_Title_Mole, WpfPLBatchSepResources.Composition_Title_Mass };
 
         }
 
@@ -461,7 +461,7 @@ namespace WpfPLBatchSep
             if (str.Count((char cdot) => cdot == '.') == 1)
                 str = str.Substring(str.LastIndexOf('.') + 1);
 
-            if (e.Column.Header == PLResource.Variables)
+            if (e.Column.Header == WpfPLBatchSepResources.Variables)
             {
                 // The three duty variants are all shown under one duty label.
                 if (str.Equals(_strHCDuty) || str.Equals(_strHDuty) || str.Equals(_strCDuty))

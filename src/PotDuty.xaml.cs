@@ -42,10 +42,10 @@ namespace WpfPLBatchSep
         string _sTitle = string.Empty;
         string _sYAxisName = string.Empty;
 
-        string _uniqueId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.PotDuty_ID;
+        string _uniqueId = WpfPLBatchSepResources.PotDuty_ID;
 
-        private readonly string _tempUnitFieldId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.Duty;
-        private readonly string _timeUnitFieldId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.Time;
+        private readonly string _tempUnitFieldId = WpfPLBatchSepResources.Duty;
+        private readonly string _timeUnitFieldId = WpfPLBatchSepResources.Time;
         #endregion
 
         #region Constructor

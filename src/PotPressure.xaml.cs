@@ -46,7 +46,7 @@ namespace WpfPLBatchSep
         #region IRibbonPlotWizard_Template block (Template Version 2.2.0)
         public void SetCaption(ref string caption)
         {
-            caption = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.PotPressure;
+            caption = WpfPLBatchSepResources.PotPressure;
         }
 
         /// <summary>
@@ -75,12 +75,12 @@ namespace WpfPLBatchSep
 
         public string TooltipContentForRibbonItem
         {
-            get { return AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.TooltipContentForRibbonItem_PotPressure; }
+            get { return WpfPLBatchSepResources.TooltipContentForRibbonItem_PotPressure; }
         }
 
         public string TooltipHeaderForRibbonItem
         {
-            get { return AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.TooltipHeaderForRibbonItem_PotPressure; }
+            get { return WpfPLBatchSepResources.TooltipHeaderForRibbonItem_PotPressure; }
         }
 
         #region Public Interface Implementation
@@ -412,7 +412,7 @@ namespace WpfPLBatchSep
         /// The tag id is taken from the localized resources, so it follows the resource file rather
         /// than being fixed here.
         /// </summary>
-        private string _uniqueId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.PotPressure_ID;
+        private string _uniqueId = WpfPLBatchSepResources.PotPressure_ID;
         private System.Drawing.Image _imgBitmap;
         private bool _bHasInputDialog;
         private string[] _VarNames;
@@ -420,8 +420,8 @@ namespace WpfPLBatchSep
         /// Despite the name, this field id is the pressure label; field names are matched against
         /// it with an ordinal compare.
         /// </summary>
-        readonly private string _tempUnitFieldId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.Pressure;
-        readonly private string _timeUnitFieldId = AspenTech.AspenPlus.Localization.WpfPlotWizards.WpfPLBatchSepResources.Time;
+        readonly private string _tempUnitFieldId = WpfPLBatchSepResources.Pressure;
+        readonly private string _timeUnitFieldId = WpfPLBatchSepResources.Time;
         private string sTimePlot = "TimePlot";
         private string _sTitle = string.Empty;
         private string _sYAxisName = string.Empty;
