@@ -30,7 +30,7 @@ namespace WpfPLBatchSep
         private System.Drawing.Image _imgBitmap;
         private bool _bHasInputDialog;
 
-        private string _currentTempUnit = string.Empty;
+        private string _currentDutyUnit = string.Empty;
         private string _currentTimeUnit = string.Empty;
         private string[] _VarNames;
         
@@ -44,7 +44,7 @@ namespace WpfPLBatchSep
 
         string _uniqueId = WpfPLBatchSepResources.PotDuty_ID;
 
-        private readonly string _tempUnitFieldId = WpfPLBatchSepResources.Duty;
+        private readonly string _dutyUnitFieldId = WpfPLBatchSepResources.Duty;
         private readonly string _timeUnitFieldId = WpfPLBatchSepResources.Time;
         #endregion
 
@@ -152,10 +152,10 @@ namespace WpfPLBatchSep
         System.Collections.Generic.List<string> IRibbonPlotWizardType.SupportedStyleFields { get { return new System.Collections.Generic.List<string>(); } }
         System.Collections.Generic.List<string> IRibbonPlotWizardType.FieldDataOptionList(string sFieldName)
         {
-            // Only the field whose ID matches _tempUnitFieldId (the Duty resource) offers choices,
+            // Only the field whose ID matches _dutyUnitFieldId (the Duty resource) offers choices,
             // which are the pot Q units. Every other field, and this field with no control
             // context, returns null rather than an empty list.
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_dutyUnitFieldId) == 0)
             {
 
                 System.Collections.Generic.List<string> fieldData = new System.Collections.Generic.List<string>();
@@ -178,7 +178,7 @@ namespace WpfPLBatchSep
         void IRibbonPlotWizardType.GetFieldData(string sFieldName, ref string sCurrentVal)
         {
             // With no control context the current unit is reported as an empty string.
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_dutyUnitFieldId) == 0)
             {
                 if (_mvarControlContext != null)
                     sCurrentVal = _mvarControlContext.Pot.Q.Units("CurrentUnits");
@@ -192,9 +192,9 @@ namespace WpfPLBatchSep
         {
             // Units chosen here are only stored; the configuration string built in GetConfigString
             // does not include them.
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_dutyUnitFieldId) == 0)
             {
-                _currentTempUnit = sValue;
+                _currentDutyUnit = sValue;
             }
             else if (sFieldName.CompareTo(_timeUnitFieldId) == 0)
             {

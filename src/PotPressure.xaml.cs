@@ -158,7 +158,7 @@ namespace WpfPLBatchSep
         {
             get { return new List<string>(); }
         }
-        private string _currentTempUnit = string.Empty;
+        private string _currentPresUnit = string.Empty;
         private string _currentTimeUnit = string.Empty;
         private string _currentConfigValue = string.Empty;
 
@@ -166,7 +166,7 @@ namespace WpfPLBatchSep
         {
             // Only the pressure unit field has a list of choices; every other field, and the case
             // with no control context, returns null rather than an empty list.
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_presUnitFieldId) == 0)
             {
                 List<string> valueList = new List<string>();
                 if (_mvarControlContext != null)
@@ -186,7 +186,7 @@ namespace WpfPLBatchSep
 
         void AspenTech.AspenPlus.Infrastructure.IRibbonPlotWizardType.GetFieldData(string sFieldName, ref string sCurrentVal)
         {
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_presUnitFieldId) == 0)
             {
                 if (_mvarControlContext != null)
                 {
@@ -207,9 +207,9 @@ namespace WpfPLBatchSep
         /// </summary>
         void AspenTech.AspenPlus.Infrastructure.IRibbonPlotWizardType.SetFieldData(string sFieldName, string sValue)
         {
-            if (sFieldName.CompareTo(_tempUnitFieldId) == 0)
+            if (sFieldName.CompareTo(_presUnitFieldId) == 0)
             {
-                _currentTempUnit = sValue;
+                _currentPresUnit = sValue;
             }
             else if (sFieldName.CompareTo(_timeUnitFieldId) == 0)
             {
@@ -420,7 +420,7 @@ namespace WpfPLBatchSep
         /// Despite the name, this field id is the pressure label; field names are matched against
         /// it with an ordinal compare.
         /// </summary>
-        readonly private string _tempUnitFieldId = WpfPLBatchSepResources.Pressure;
+        readonly private string _presUnitFieldId = WpfPLBatchSepResources.Pressure;
         readonly private string _timeUnitFieldId = WpfPLBatchSepResources.Time;
         private string sTimePlot = "TimePlot";
         private string _sTitle = string.Empty;

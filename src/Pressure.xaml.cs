@@ -28,7 +28,7 @@ namespace WpfPLBatchSep
 		private bool _bHasInputDialog;
 		private string[] _VarNames;
 		private bool _bCheckDataOnly = false;
-		private string _CurrentPresUnit = string.Empty;
+		private string _currentPresUnit = string.Empty;
 		private string _currentConfigValue = string.Empty;
 		private string sProfilePlot = "ProfilePlot";
 		private string _sTitle = string.Empty;
@@ -232,7 +232,7 @@ namespace WpfPLBatchSep
 		{
 			if (sFieldName.CompareTo(_presUnitFieldId) == 0)
 			{
-				_CurrentPresUnit = sValue;
+				_currentPresUnit = sValue;
 			}
 		}
 
@@ -468,21 +468,21 @@ namespace WpfPLBatchSep
 			if (_mvarControlContext != null && nStage > 0)
 			{
 				// Current Units
-				if (_CurrentPresUnit == "")
+				if (_currentPresUnit == "")
 				{
-					_CurrentPresUnit = _mvarControlContext.Pot.P.Units("CurrentUnits");
+					_currentPresUnit = _mvarControlContext.Pot.P.Units("CurrentUnits");
 				}
 
 				// Index 0 holds the condenser, the last index holds the pot, and indexes 1 to
 				// nStage-2 hold stages 2 to nStage-1. With nStage = 5 the order is condenser,
 				// stage 2, stage 3, stage 4, pot. With no stages nothing is read; with one stage
 				// its only point is the pot.
-				Data_tempRetVals[0] = _mvarControlContext.Condenser.P.value(_CurrentPresUnit);
+				Data_tempRetVals[0] = _mvarControlContext.Condenser.P.value(_currentPresUnit);
 				for (int j = 2; j < nStage; j++)
 				{
-					Data_tempRetVals[j-1] = _mvarControlContext.stage(j).P.value(_CurrentPresUnit);
+					Data_tempRetVals[j-1] = _mvarControlContext.stage(j).P.value(_currentPresUnit);
 				}
-				Data_tempRetVals[nStage - 1] = _mvarControlContext.Pot.P.value(_CurrentPresUnit);
+				Data_tempRetVals[nStage - 1] = _mvarControlContext.Pot.P.value(_currentPresUnit);
 			}
 
 			// Earlier series are removed before the plot values are sized so that a refresh
@@ -494,7 +494,7 @@ namespace WpfPLBatchSep
 			((IHPlotVal)_wizardPlot.PlotVal).NPoints = nStage;
 			string sLabel = "";
 
-			sLabel = "Pressure" + "  " + _CurrentPresUnit;
+			sLabel = "Pressure" + "  " + _currentPresUnit;
 
 			((IHPlotVal)_wizardPlot.PlotVal).Label[0] = sLabel;
 			((IHPlotVal)_wizardPlot.PlotVal).YAxisTitle = sLabel;
@@ -506,7 +506,7 @@ namespace WpfPLBatchSep
 				((IHPlotVal)_wizardPlot.PlotVal).YData[0, i, 0] = Data_tempRetVals[i];
 			}
 			// The chosen unit is saved with the plot so the units combo shows it again later.
-			_help.SaveUnitsComboText(_context.Application.Tree, _wizardPlot, _CurrentPresUnit);
+			_help.SaveUnitsComboText(_context.Application.Tree, _wizardPlot, _currentPresUnit);
 		}
 
 		private void SetVariables()
