@@ -88,7 +88,6 @@ namespace WpfPLBatchSep
 
             if (_imgBitmap == null)
             {
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 Stream imgStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Images.composition.ico");
                 _imgBitmap = Image.FromStream(imgStream);
             }

@@ -87,7 +87,6 @@ namespace WpfPLBatchSep
             _currentConfigValue = string.Empty;
             if (_imgBitmap == null)
             {
-                System.Reflection.Assembly.GetExecutingAssembly();
                 // GetManifestResourceStream returns null if the icon resource name does not match,
                 // and then FromStream throws inside the constructor.
                 Stream imgStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(@"WpfPLBatchSep.Images.Holdup.ico");

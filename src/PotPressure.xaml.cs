@@ -34,7 +34,6 @@ namespace WpfPLBatchSep
             //If IRibbonPlotWizardType.ImageIcon is to be used
             if (_imgBitmap == null)
             {
-                System.Reflection.Assembly objAssem = System.Reflection.Assembly.GetExecutingAssembly();
                 // The resource name must match the assembly's default namespace and the Images
                 // folder path, otherwise the stream is null and the Bitmap constructor throws.
                 System.IO.Stream imageStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(@"WpfPLBatchSep.Images.pres.ico");

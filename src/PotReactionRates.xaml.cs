@@ -58,7 +58,6 @@ namespace WpfPLBatchSep
 
             if (_imgBitmap == null)
             {
-                var assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 // Dynamic Image setup
                 var stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Images.reacrate.ico");
                 // The icon is loaded once per instance from an embedded resource. If the resource

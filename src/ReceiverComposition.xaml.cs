@@ -107,7 +107,6 @@ namespace WpfPLBatchSep
 
             if (_imgBitmap == null)
             {
-                Assembly _dllAssembly = Assembly.GetExecutingAssembly();
                 // The icon is read from the assembly's embedded resource stream. The resource name
                 // must match the embedded file, or the stream is null.
                 System.IO.Stream _imageStream = Assembly.GetExecutingAssembly().GetManifestResourceStream($@"WpfPLBatchSep.Images.composition.ico");

@@ -85,7 +85,6 @@ namespace WpfPLBatchSep
 
 			if (_imgBitmap == null)
 			{
-				Assembly resAssembly = Assembly.GetExecutingAssembly();
 				// Image.FromStream throws if the resource name does not match an embedded
 				// resource, since the stream is then null.
 				Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Images.composition.ico");

@@ -60,7 +60,6 @@ namespace WpfPLBatchSep
             this._bHasInputDialog = false;
             if (this._imgBitmap == null)
             {
-                Assembly.GetExecutingAssembly();
                 // The icon is read once from an embedded resource, so the resource name must match
                 // the assembly's manifest name.
                 Stream istreamBitmap = Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Images.temp.ico");
