@@ -227,8 +227,8 @@ namespace WpfPLBatchSep
             }
             else if (sFieldName.CompareTo(_stageOnFieldId) == 0)
             {
-                List<string> adsorptionModeOptions = new List<string>() { _xAxis, _yAxis };
-                return adsorptionModeOptions;
+                List<string> stageOnOptions = new List<string>() { _xAxis, _yAxis };
+                return stageOnOptions;
             }
             else
             {
@@ -369,11 +369,11 @@ namespace WpfPLBatchSep
 				{
                     // child_ids comes back as one whitespace-separated string; blank tokens are
                     // dropped before the names become curves.
-                    var openStreamNames = ids.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
-                    if (openStreamNames.Count > 0)
+                    var componentNames = ids.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
+                    if (componentNames.Count > 0)
                     {
                         CurveList.IsCheckAll = false;
-                        CurveList.SetCurves(openStreamNames.ToArray());
+                        CurveList.SetCurves(componentNames.ToArray());
                     }
 				}
             }
@@ -963,9 +963,9 @@ namespace WpfPLBatchSep
             // Phase enable
             strValue = arrConfig[index].Substring(arrConfig[index].IndexOf('=') + 1);
             string[] arrEnableVal = strValue.Split(',');
-            foreach (string eachChar in arrEnableVal)
+            foreach (string sIndex in arrEnableVal)
             {
-                _phaseRadBtnList[Convert.ToInt16(eachChar)].IsEnabled = true;
+                _phaseRadBtnList[Convert.ToInt16(sIndex)].IsEnabled = true;
             }
             index++;
 
@@ -977,9 +977,9 @@ namespace WpfPLBatchSep
             // Basis enable
             strValue = arrConfig[index].Substring(arrConfig[index].IndexOf('=') + 1);
             arrEnableVal = strValue.Split(',');
-            foreach (string eachChar1 in arrEnableVal)
+            foreach (string sIndex in arrEnableVal)
             {
-                _basisRadBtnList[Convert.ToInt16(eachChar1)].IsEnabled = true;
+                _basisRadBtnList[Convert.ToInt16(sIndex)].IsEnabled = true;
             }
             index++;
 
@@ -988,7 +988,7 @@ namespace WpfPLBatchSep
             // Component names containing a comma would be split here, because the selection is
             // saved as a comma-joined list.
             var arrSelection = strSelection.Split(',');
-            var openStreamNames = new List<string>();
+            var componentNames = new List<string>();
             if ((tempNode != null) && ( tempNode.Elements.Count > 0)) 
             {
                 IHNodeCol subStreamNodeCol = tempNode.Elements.get_Item(0).Elements;
@@ -999,10 +999,10 @@ namespace WpfPLBatchSep
                         for (int j = 0; j < subStreamNodeCol.Count; j++)
                         {
                             string label = subStreamNodeCol.get_Label(0, j);
-                            openStreamNames.Add(label);
+                            componentNames.Add(label);
 						}
                         CurveList.IsCheckAll = false;
-                        CurveList.SetCurves(openStreamNames.ToArray());
+                        CurveList.SetCurves(componentNames.ToArray());
 					}
 				}
             }
