@@ -321,12 +321,12 @@ namespace WpfPLBatchSep
                 int iPos = path.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
                 string sPath = path.Substring(0,iPos);
                 sPath += @"Components.Specifications.Input.TYPE";
-                object toData = cxscase.BatchGet(sPath, "child_ids");
-                if (toData != null)
+                object childIds = cxscase.BatchGet(sPath, "child_ids");
+                if (childIds != null)
                 {
                     // child_ids is split on whitespace and empty entries are dropped. When no
                     // components are found the curve list is left as it was.
-                    List<string> sCompList = toData.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList<string>();
+                    List<string> sCompList = childIds.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList<string>();
                     if (sCompList.Count > 0)
                     {
                         CurveList.IsCheckAll = false;

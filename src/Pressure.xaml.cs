@@ -180,7 +180,7 @@ namespace WpfPLBatchSep
 		{
 			if (sFieldName.CompareTo(_presUnitFieldId) == 0)
 			{
-				var oPotentialHosts = new List<string>();
+				var units = new List<string>();
 
 				if (_mvarControlContext != null)
 				{
@@ -188,26 +188,26 @@ namespace WpfPLBatchSep
 					// context the ribbon gets null, not an empty list.
 					var validValues = _mvarControlContext.Pot.P.ValidValues("units");
 					foreach (string validValue in validValues)
-						oPotentialHosts.Add(validValue);
+						units.Add(validValue);
 
-					return oPotentialHosts;
+					return units;
 				}
 
 				return null;
 			}
 			else if (sFieldName.CompareTo(_stageOrderFieldId) == 0)
 			{
-                    var Held = new List<string>();
-                    Held.Add(_ascending);
-                    Held.Add(_descending);
-                    return Held;
+                    var options = new List<string>();
+                    options.Add(_ascending);
+                    options.Add(_descending);
+                    return options;
 			}
 			else if (sFieldName.CompareTo(_stageOnFieldId) == 0)
 			{
-                    var Held = new List<string>();
-                    Held.Add(_xAxis);
-                    Held.Add(_yAxis);
-                    return Held;
+                    var options = new List<string>();
+                    options.Add(_xAxis);
+                    options.Add(_yAxis);
+                    return options;
 			}
 
 			return null;
@@ -243,13 +243,13 @@ namespace WpfPLBatchSep
 			CxsNode node = _nodeCxs as CxsNode;
 			if (node != null)
 			{
-				CxsCase m_oCase = node.Case;
-				string nodeO_path2 = node.Path + ".Input.NSTAGE";
+				CxsCase cxsCase = node.Case;
+				string path = node.Path + ".Input.NSTAGE";
 				// BatchGet is called twice, once for the null check and once for the value. The
 				// cast assumes that NSTAGE comes back as a boxed int.
-				if (m_oCase.BatchGet(nodeO_path2, "value") != null)
+				if (cxsCase.BatchGet(path, "value") != null)
 				{
-					nStage = (int)m_oCase.BatchGet(nodeO_path2, "value");
+					nStage = (int)cxsCase.BatchGet(path, "value");
 				}
 			}
 			return nStage;
@@ -260,7 +260,7 @@ namespace WpfPLBatchSep
 			CxsNode node = _nodeCxs as CxsNode;
 			if (node != null)
 			{
-				CxsCase m_oCase = node.Case;
+				CxsCase cxsCase = node.Case;
 				string path = node.Path;
 				// Known tree prefixes are removed, so the remaining path is used as the block ID.
 				// Because Replace removes every match, a block name that contains one of these
@@ -373,41 +373,41 @@ namespace WpfPLBatchSep
 			// %ID% in the resource title is replaced by the block ID taken from the node path.
 			_sTitle = _sTitle.Replace("%ID%", sBlockID);
 			_sTitle = _sTitle + " " + WpfPLBatchSepResources.Profile;
-			string m_sTab = _sTitle;
-			// The tab title is the part of the title after the first ':'. When there is no ':',
+			string title = _sTitle;
+			// The plot title is the part of the tab title after the first ':'. When there is no ':',
 			// IndexOf gives -1 and the whole title is kept.
-			int i = m_sTab.IndexOf(':');
-			m_sTab = m_sTab.Substring(i+ 1);
+			int i = title.IndexOf(':');
+			title = title.Substring(i+ 1);
 
-			string sType = "";
+			string sConfig = "";
 
 			// type and varPath
-			sType = sType + "Type:$" + sProfilePlot;
+			sConfig = sConfig + "Type:$" + sProfilePlot;
             // P(*) asks for the pressure at every stage of the block.
-            sType = sType + "!VarPaths:$P(*)";
+            sConfig = sConfig + "!VarPaths:$P(*)";
 			// nStage
-			sType = sType + "!nStage:$" + nStage;
+			sConfig = sConfig + "!nStage:$" + nStage;
 			// PlotTitle
-			sType = sType + "!PlotTitle:$" + m_sTab; 
+			sConfig = sConfig + "!PlotTitle:$" + title; 
 
 			// YAxisNames
-			sType = sType + "!YAxisNames:$" + _sYAxisName; 
+			sConfig = sConfig + "!YAxisNames:$" + _sYAxisName; 
 
 			// BlockPath
-			sType = sType + "!BlockPath:$" + sBlockID;
+			sConfig = sConfig + "!BlockPath:$" + sBlockID;
 
 			// TabTitle
-			sType = sType + "!TabTitle:$" + _sTitle;
+			sConfig = sConfig + "!TabTitle:$" + _sTitle;
 
 			// PlotSettings
-			sType = sType + "!PlotSettings:$" +
+			sConfig = sConfig + "!PlotSettings:$" +
 		               "<Scpc ShowMultipleYAxes=\"true\">\r\n" +
 		               "\t                    <OtherSettings>\r\n" +
 		               "\t\t                    <ShowTitle>true</ShowTitle>\r\n" +
 		               "\t\t                    <ShowLegend>false</ShowLegend>\r\n" +
 		               "\t                    </OtherSettings>\r\n" +
 		               "                    </Scpc>";
-			_currentConfigValue = sType;
+			_currentConfigValue = sConfig;
 		}
 
 		void IRibbonPlotWizardType.GetConfigData(ref string sConfigValue)

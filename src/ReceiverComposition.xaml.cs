@@ -449,11 +449,11 @@ namespace WpfPLBatchSep
         {
             // The mole basis maps to the _Z variable and the mass basis to _ZM. "#" and "?" are
             // placeholders filled in per curve below.
-            string secsType = @"DISTRECV(#)_Z(?)";
-            string fracType = @"DISTRECV(#)_ZM(?)";
+            string sMoleVarName = @"DISTRECV(#)_Z(?)";
+            string sMassVarName = @"DISTRECV(#)_ZM(?)";
 
-            string sFracName = "z_mole";
-            string sYvarName = "z_mass";
+            string sMoleYAxisType = "z_mole";
+            string sMassYAxisType = "z_mass";
             string sYAxisType = "";
 
             // The radio buttons and _strTBasis share index order: 0 is Mole and 1 is Mass.
@@ -470,13 +470,13 @@ namespace WpfPLBatchSep
             // _VarName and the y-axis type keep their earlier values when no button is checked.
             if (_sTitleID == WpfPLBatchSepResources.Mole)
             {
-                sYAxisType = sFracName;
-                _VarName = secsType;
+                sYAxisType = sMoleYAxisType;
+                _VarName = sMoleVarName;
             }
             if (_sTitleID == WpfPLBatchSepResources.Mass)
             {
-                sYAxisType = sYvarName;
-                _VarName = fracType;
+                sYAxisType = sMassYAxisType;
+                _VarName = sMassVarName;
             }
 
             string sVarPaths = string.Empty;

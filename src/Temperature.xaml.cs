@@ -494,15 +494,15 @@ namespace WpfPLBatchSep
             _wizardPlot.PlotVal.NPoints = nStage;
             // The unit is appended to both the series label and the Y-axis title, separated by two
             // spaces.
-            string tytem = string.Concat("Temperature", "  ", _currentTempUnit);
-            _wizardPlot.PlotVal.Label[0] = tytem;
-            _wizardPlot.PlotVal.YAxisTitle = tytem;
+            string yAxisTitle = string.Concat("Temperature", "  ", _currentTempUnit);
+            _wizardPlot.PlotVal.Label[0] = yAxisTitle;
+            _wizardPlot.PlotVal.YAxisTitle = yAxisTitle;
 
             for (int i = 0; i < nStage; i++)
             {
                 // X values are 1-based stage numbers, while the array index is 0-based.
-                double stagevlx = i + 1;
-                _wizardPlot.PlotVal.XData[0, i, 0] = stagevlx;
+                double stageNumber = i + 1;
+                _wizardPlot.PlotVal.XData[0, i, 0] = stageNumber;
                 _wizardPlot.PlotVal.YData[0, i, 0] = Temperature[i];
             }
 

@@ -65,10 +65,10 @@ namespace WpfPLBatchSep
                 Stream istreamBitmap = Assembly.GetExecutingAssembly().GetManifestResourceStream("WpfPLBatchSep.Images.temp.ico");
                 this._imgBitmap = System.Drawing.Image.FromStream(istreamBitmap);
             }
-            var CommandBind = new CommandBinding(OKCommand, this.ExecuteOKCommand, this.CanExecuteOKCommand);
-            this.CommandBindings.Add(CommandBind);
-            var CommandBind2 = new CommandBinding(CancelCommand, this.ExecuteCancelCommand);
-            this.CommandBindings.Add(CommandBind2);
+            var okBinding = new CommandBinding(OKCommand, this.ExecuteOKCommand, this.CanExecuteOKCommand);
+            this.CommandBindings.Add(okBinding);
+            var cancelBinding = new CommandBinding(CancelCommand, this.ExecuteCancelCommand);
+            this.CommandBindings.Add(cancelBinding);
         }
 
         public void SetCaption(ref string caption)
@@ -430,7 +430,7 @@ namespace WpfPLBatchSep
             // A current time of zero gives a step of zero. Ten intervals are used to match the
             // NPoints value set below.
             step = range / iterNum;
-            string blk = this._mvarControlContext.BlockID.value;
+            string blockID = this._mvarControlContext.BlockID.value;
 
             this._wizardPlot.RemoveAllDependentVariable();
             ((IHPlotVal)this._wizardPlot.PlotVal).NVariables = 3;
@@ -439,7 +439,7 @@ namespace WpfPLBatchSep
             
             
             i = 0;
-            unit = blk + ".T(2)";
+            unit = blockID + ".T(2)";
             // The profile is requested from 0 to the current time in steps of range / 10, so each
             // returned point maps to X = i * step. For example, a current time of 5 gives a step
             // of 0.5 and X values 0, 0.5, 1.0 and onward.
