@@ -112,16 +112,15 @@ namespace WpfPLBatchSep
                 if (n != null)
                 {
                     CxsCase newActiveCase = n.Case;
-                    string GetTypePath = n.Path;
+                    string nodePath = n.Path;
 
                     //Find the first value position of "Blocks" in CxsCase.
-                    int Blocks = GetTypePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
+                    int iBlocks = nodePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
-                    String str = GetTypePath;
                     // Keeps everything before "Blocks" to reach the case-level Components folder.
                     // For example, "Data.Blocks.B1" becomes
                     // "Data.Components.Specifications.Input.TYPE".
-                    string sBlocks = str.Substring(0, Blocks);
+                    string sBlocks = nodePath.Substring(0, iBlocks);
                     sBlocks += "Components.Specifications.Input.TYPE";
                     object types = newActiveCase.BatchGet(sBlocks, "child_ids");
                     if (types != null)
@@ -325,19 +324,19 @@ namespace WpfPLBatchSep
                 if (n != null)
                 {
                     CxsCase newActiveCase = n.Case;
-                    var GetTypePath = n.Path;
+                    var nodePath = n.Path;
                     // The lazy groups capture up to the second dot, so "Data.Blocks.B1" yields
                     // "Data.Blocks". The (:?\.) group allows an optional colon before that dot.
                     System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"(.*?\..*?)(:?\.)");
-                    System.Text.RegularExpressions.Match match = regex.Match(GetTypePath);
+                    System.Text.RegularExpressions.Match match = regex.Match(nodePath);
                     // If the pattern does not match, Groups[1].Value is empty and the lookup path
                     // becomes ".Reactions.Reactions".
-                    string res = match.Groups[1].Value + ".Reactions.Reactions";
-                    object types = newActiveCase.BatchGet(res, "child_ids");
+                    string reactionsPath = match.Groups[1].Value + ".Reactions.Reactions";
+                    object types = newActiveCase.BatchGet(reactionsPath, "child_ids");
                     if (types != null)
                     {
-                        var lisr = types.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
-                        if (lisr.Count > 0)
+                        var reactions = types.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
+                        if (reactions.Count > 0)
                         {
                             Variablelist tempRow36 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_CGR, null, null);
                             // This row's children are the component names from the Components
@@ -361,8 +360,8 @@ namespace WpfPLBatchSep
                 if (n != null)
                 {
                     CxsCase newActiveCase = n.Case;
-                    var GetTypePath = n.Path;
-                    var responseList = newActiveCase.BatchGet(GetTypePath + ".Subobjects.Column Internals", "child_ids");
+                    var nodePath = n.Path;
+                    var responseList = newActiveCase.BatchGet(nodePath + ".Subobjects.Column Internals", "child_ids");
                     if (responseList != null)
                     {
                         var list = responseList.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
@@ -391,13 +390,12 @@ namespace WpfPLBatchSep
                 if (n != null)//无名节点不会触发
                 {
                     CxsCase newActiveCase = n.Case;
-                    string GetTypePath = n.Path;
+                    string nodePath = n.Path;
 
                     //Find the first value position of "Blocks" in CxsCase.
-                    int Blocks = GetTypePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
+                    int iBlocks = nodePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
-                    String str = GetTypePath;
-                    string sBlocks = str.Substring(0, Blocks);
+                    string sBlocks = nodePath.Substring(0, iBlocks);
                     sBlocks += "Components.Specifications.Input.TYPE";
                     object types = newActiveCase.BatchGet(sBlocks, "child_ids");
                     if (types != null)
@@ -475,13 +473,12 @@ namespace WpfPLBatchSep
                 if (n != null)//无名节点不会触发
                 {
                     CxsCase newActiveCase = n.Case;
-                    string GetTypePath = n.Path;
+                    string nodePath = n.Path;
 
                     //Find the first value position of "Blocks" in CxsCase.
-                    int Blocks = GetTypePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
+                    int iBlocks = nodePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
-                    String str = GetTypePath;
-                    string sBlocks = str.Substring(0, Blocks);
+                    string sBlocks = nodePath.Substring(0, iBlocks);
                     sBlocks += "Components.Specifications.Input.TYPE";
                     object types = newActiveCase.BatchGet(sBlocks, "child_ids");
                     if (types != null)

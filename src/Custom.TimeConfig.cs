@@ -167,14 +167,14 @@ namespace WpfPLBatchSep
                 // next pass then falls out of step, or s_datagridList[k] throws.
                 if (_sCount == "1")
                 {
-                    int inedex1 = sTempSelectedVariables.IndexOf(".");
-                    sTempSelectedVariables = sTempSelectedVariables.Substring(inedex1 + 1);
+                    int dotIndex = sTempSelectedVariables.IndexOf(".");
+                    sTempSelectedVariables = sTempSelectedVariables.Substring(dotIndex + 1);
 
                     if (dataGridRowTag.Equals("(" + _strHCDuty + ")") || dataGridRowTag.Equals("(" + _strHDuty + ")") || dataGridRowTag.Equals("(" + _strCDuty + ")"))
                     {
-                        // inedex1 was found in the original text. The duty swap happens after the
+                        // dotIndex was found in the original text. The duty swap happens after the
                         // dot, so the same offset still cuts off the unit prefix.
-                        sPowerStr = sPowerStr.Substring(inedex1 + 1);
+                        sPowerStr = sPowerStr.Substring(dotIndex + 1);
                         s_datagridList.Add(sPowerStr);
                     }
                     else
@@ -220,7 +220,7 @@ namespace WpfPLBatchSep
                             // The config is reset to the base time-plot string for each match, and
                             // then one "!" + code is appended.
                             _sTimeConfig = _sTimePlot;
-                            string tmpvwpath = "";
+                            string varName = "";
                             int countdot = -1;
                             countdot = selectedPath.Count(cdot => cdot == '.');
                             if (countdot > 1)
@@ -233,7 +233,7 @@ namespace WpfPLBatchSep
                             // runs once.
                             for (int t = 0; t < selectedAxisName.Count; t++)
                             {
-                                tmpvwpath = vars_map[j].Value;
+                                varName = vars_map[j].Value;
                                 if (countdot > 1)
                                 {
                                     // The path is written only when sId equals one of the case's
@@ -251,22 +251,22 @@ namespace WpfPLBatchSep
                                             {
                                                 // For example, code "X" and component "A" give
                                                 // "$X(1,A)".
-                                                _sVarPath = _sVarPath + "$" + tmpvwpath + "(1," + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + varName + "(1," + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else if (unitOperationType.Equals(WpfPLBatchSepResources.SecondCondenser))
                                             {
-                                                _sVarPath = _sVarPath + "$" + tmpvwpath + "(-1," + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + varName + "(-1," + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else if (selectedPath.Contains(WpfPLBatchSepResources.RefluxDrum))
                                             {
-                                                _sVarPath = _sVarPath + "$" + tmpvwpath + "(0," + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + varName + "(0," + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else if (selectedPath.Contains(WpfPLBatchSepResources.Stage))
                                             {
-                                                _sVarPath = _sVarPath + "$" + tmpvwpath + "(" + sComponentString + "," + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + varName + "(" + sComponentString + "," + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else if (selectedPath.Contains(WpfPLBatchSepResources.DistillateReceiver))
@@ -274,17 +274,17 @@ namespace WpfPLBatchSep
                                                 // Receivers prefix the block with its index.
                                                 // Receiver 2, code "X" and component "A" give
                                                 // "$DISTRECV(2)_X(A)".
-                                                _sVarPath = _sVarPath + "$" + "DISTRECV" + "(" + sComponentString + ")" + "_" + tmpvwpath + "(" + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + "DISTRECV" + "(" + sComponentString + ")" + "_" + varName + "(" + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else if (selectedPath.Contains(WpfPLBatchSepResources.SideDrawReceiver))
                                             {
-                                                _sVarPath = _sVarPath + "$" + "SDRECEIVERS" + "(" + sComponentString + ")" + "_" + tmpvwpath + "(" + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + "SDRECEIVERS" + "(" + sComponentString + ")" + "_" + varName + "(" + sComponentsList[f] + ")";
                                                 break;
                                             }
                                             else
                                             {
-                                                _sVarPath = _sVarPath + "$" + tmpvwpath + "(*," + sComponentsList[f] + ")";
+                                                _sVarPath = _sVarPath + "$" + varName + "(*," + sComponentsList[f] + ")";
                                                 break;
                                             }
                                         }
@@ -295,27 +295,27 @@ namespace WpfPLBatchSep
                                     // Condenser and second condenser compare the first part
                                     // exactly. The other branches use Contains, so their order
                                     // decides overlapping matches.
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "(1)";
+                                    _sVarPath = _sVarPath + "$" + varName + "(1)";
                                 }
                                 else if (unitOperationType.Equals(WpfPLBatchSepResources.SecondCondenser))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "(-1)";
+                                    _sVarPath = _sVarPath + "$" + varName + "(-1)";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.RefluxDrum))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "(0)";
+                                    _sVarPath = _sVarPath + "$" + varName + "(0)";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.Stage))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "(" + sComponentString + ")";
+                                    _sVarPath = _sVarPath + "$" + varName + "(" + sComponentString + ")";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.DistillateReceiver))
                                 {
-                                    _sVarPath = _sVarPath + "$" + "DISTRECV" + "(" + sComponentString + ")" + "_" + tmpvwpath;
+                                    _sVarPath = _sVarPath + "$" + "DISTRECV" + "(" + sComponentString + ")" + "_" + varName;
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.SideDrawReceiver))
                                 {
-                                    _sVarPath = _sVarPath + "$" + "SDRECEIVERS" + "(" + sComponentString + ")" + "_" + tmpvwpath;
+                                    _sVarPath = _sVarPath + "$" + "SDRECEIVERS" + "(" + sComponentString + ")" + "_" + varName;
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.JacketHeating + "." + WpfPLBatchSepResources.Duty) || selectedPath.Contains(WpfPLBatchSepResources.JacketCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
@@ -323,69 +323,69 @@ namespace WpfPLBatchSep
                                     // bare device name, as in "POT_HEATTRANSFER_QJACKET". Other
                                     // jacket, coil and exchanger values get a heat or cool _CALC
                                     // suffix.
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "JACKET";
+                                    _sVarPath = _sVarPath + "$" + varName + "JACKET";
 
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.CoilsHeating + "." + WpfPLBatchSepResources.Duty) || selectedPath.Contains(WpfPLBatchSepResources.CoilsCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "COILS";
+                                    _sVarPath = _sVarPath + "$" + varName + "COILS";
 
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.ExchangerHeating + "." + WpfPLBatchSepResources.Duty) || selectedPath.Contains(WpfPLBatchSepResources.ExchangerCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "EXTHX";
+                                    _sVarPath = _sVarPath + "$" + varName + "EXTHX";
 
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.JacketHeating) && !selectedPath.Contains(WpfPLBatchSepResources.JacketHeating + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "HEATJACKET_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "HEATJACKET_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.JacketCooling) && !selectedPath.Contains(WpfPLBatchSepResources.JacketCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "COOLJACKET_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "COOLJACKET_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.CoilsHeating) && !selectedPath.Contains(WpfPLBatchSepResources.CoilsHeating + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "HEATCOILS_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "HEATCOILS_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.CoilsCooling) && !selectedPath.Contains(WpfPLBatchSepResources.CoilsCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_Duty))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "COOLCOILS_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "COOLCOILS_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.ExchangerHeating) && !selectedPath.Contains(WpfPLBatchSepResources.ExchangerHeating + "." + WpfPLBatchSepResources.CustomPlot_Vars_RecirculationRate))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "HEATEXTHX_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "HEATEXTHX_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.ExchangerHeating + "." + WpfPLBatchSepResources.CustomPlot_Vars_RecirculationRate))
                                 {
                                     // Recirculation rate already names the exchanger in its code,
                                     // so only "_CALC" is added.
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.ExchangerCooling) && !selectedPath.Contains(WpfPLBatchSepResources.ExchangerCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_RecirculationRate))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "COOLEXTHX_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "COOLEXTHX_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.ExchangerCooling + "." + WpfPLBatchSepResources.CustomPlot_Vars_RecirculationRate))
                                 {
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "_CALC";
+                                    _sVarPath = _sVarPath + "$" + varName + "_CALC";
                                 }
                                 else if (selectedPath.Contains(WpfPLBatchSepResources.RefluxSplitter))
                                 {
-                                    _sVarPath = _sVarPath + "$" + "SPLIT" + "_" + tmpvwpath;
+                                    _sVarPath = _sVarPath + "$" + "SPLIT" + "_" + varName;
                                 }
                                 else if(selectedPath.Contains(WpfPLBatchSepResources.Feeds))
                                 {
                                     // Feeds use the index in parentheses as the charge index. Feed
                                     // 1 and code "F" give "$CHARGE(1)_F".
-                                    _sVarPath = _sVarPath + "$" + "CHARGE"+ "("+ sComponentString + ")"+"_"+tmpvwpath;
+                                    _sVarPath = _sVarPath + "$" + "CHARGE"+ "("+ sComponentString + ")"+"_"+varName;
                                 }
                                 else
                                 {
                                     // This fallback takes all indices, for example "$T(*)".
-                                    _sVarPath = _sVarPath + "$" + tmpvwpath + "(*)";
+                                    _sVarPath = _sVarPath + "$" + varName + "(*)";
                                 }
-                                _sTimeConfig = _sTimeConfig + "!" + tmpvwpath;
+                                _sTimeConfig = _sTimeConfig + "!" + varName;
                                 _sTimeName = WpfPLBatchSepResources.CustomTimePlot_WindowTitle;
                                 _sYaxisName = _sYaxisName + "$" + selectedAxisName[t];
                             }

@@ -681,16 +681,16 @@ namespace WpfPLBatchSep
             _sProfileConfig = string.Empty;
             _sYAxisName = string.Empty;
             
-            int nCurvas = _selectedCurves.Count;
+            int nCurves = _selectedCurves.Count;
             int nStage = GetNStage();
             string blockID = GetBlockID();
             // Returns an empty string unless there are curves, a variable name, at least one stage
             // and a block ID. The OK path then stores that empty string as the configuration.
-            if (nCurvas > 0 && !string.IsNullOrEmpty(_VarName) &&
+            if (nCurves > 0 && !string.IsNullOrEmpty(_VarName) &&
                 nStage > 0 && !string.IsNullOrEmpty(blockID))
             {
                 _sProfileConfig = sProfilePlot;
-                for (int i = 0; i < nCurvas; i++)
+                for (int i = 0; i < nCurves; i++)
                 {
                    string compName = _selectedCurves[i];
                     // Each path has the form Var(*,component). For example, X with ETHANOL gives
@@ -757,20 +757,20 @@ namespace WpfPLBatchSep
 		{
             // The check-all box is kept in step with the selection, and OK is enabled only when at
             // least one component is checked.
-            int chk = CurveList.GetSelectedCurves().Count();
-            if (chk== CurveList.Curves.Count)
+            int nSelected = CurveList.GetSelectedCurves().Count();
+            if (nSelected== CurveList.Curves.Count)
             {
                 CurveList.IsCheckAll = true;
             }
             else
             {
-                string[] chklst = CurveList.GetSelectedCurves();
+                string[] selectedCurves = CurveList.GetSelectedCurves();
                 CurveList.IsCheckAll = false;
                 // The current selection is read first and written back after IsCheckAll is
                 // cleared, because clearing it could otherwise change the checked items.
-                CurveList.SetSelectedCurves(chklst);
+                CurveList.SetSelectedCurves(selectedCurves);
             }
-		    e.CanExecute = chk != 0;
+		    e.CanExecute = nSelected != 0;
 		}
 
 		void ExecuteCancelCommand(object sender, ExecutedRoutedEventArgs e)
