@@ -422,13 +422,13 @@ namespace WpfPLBatchSep
             CxsNode node = _nodeCxs as CxsNode;
             if (node != null)
             {
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.NSTAGE";
                 // BatchGet is called twice, once to test for null and once to read, so both calls
                 // must return the same value.
-                if (t.BatchGet(path, "value") != null)
+                if (cxsCase.BatchGet(path, "value") != null)
                 {
-                    nStage = (int)t.BatchGet(path, "value");
+                    nStage = (int)cxsCase.BatchGet(path, "value");
                 }
             }
             return nStage;
@@ -445,7 +445,7 @@ namespace WpfPLBatchSep
             CxsNode node = _nodeCxs as CxsNode;
             if (node != null)
             {
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path;
                 // A trailing dot is trimmed after the prefixes are removed so the ID does not end
                 // with a separator.
@@ -496,11 +496,11 @@ namespace WpfPLBatchSep
             if (node != null)
             {
                 string val;
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.VALIDPHASES";
-                if (t.BatchGet(path, "value") != null)
+                if (cxsCase.BatchGet(path, "value") != null)
                 {
-                    val = (string)t.BatchGet(path, "value");
+                    val = (string)cxsCase.BatchGet(path, "value");
 
                     // Unknown phase codes map to an empty string, which takes the default case and
                     // enables only the first two phase buttons.
@@ -524,11 +524,11 @@ namespace WpfPLBatchSep
             if (node != null)
             {
                 string val;
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.VALIDPHASES";
-                if (t.BatchGet(path, "value") != null)
+                if (cxsCase.BatchGet(path, "value") != null)
                 {
-                    val = (string)t.BatchGet(path, "value");
+                    val = (string)cxsCase.BatchGet(path, "value");
 
                     string validPhase = "";
                     if (sDicValidPhases.ContainsKey(val))
@@ -547,11 +547,11 @@ namespace WpfPLBatchSep
             if (node != null)
             {
                 string val;
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.XH_OPT";
-                if (t?.BatchGet(path, "value") != null)
+                if (cxsCase?.BatchGet(path, "value") != null)
                 {
-                    val = (string)t.BatchGet(path, "value");
+                    val = (string)cxsCase.BatchGet(path, "value");
 
                     // An XH_OPT code missing from the map becomes an empty string and falls to the
                     // default branch. A null value never reaches the collapse step at all.
@@ -599,27 +599,27 @@ namespace WpfPLBatchSep
                 case "STEAM HEATING":
                     // This branch reads _nodeCxs again without a null check, so it relies on the
                     // caller having already found a CxsNode before dispatching here.
-                    CxsNode node1 = _nodeCxs as CxsNode;
-                    string val1 = null;
-                    CxsCase t1 = node1.Case;
-                    string path1 = node1.Path + ".Input.XH_STEAMLIMT";
-                    if (t1?.BatchGet(path1, "value") != null)
+                    CxsNode node = _nodeCxs as CxsNode;
+                    string steamLimit = null;
+                    CxsCase cxsCase = node.Case;
+                    string path = node.Path + ".Input.XH_STEAMLIMT";
+                    if (cxsCase?.BatchGet(path, "value") != null)
                     {
-                        val1 = (string)t1.BatchGet(path1, "value");
+                        steamLimit = (string)cxsCase.BatchGet(path, "value");
                     }
 
                     for (int i = 0; i <= lastRowCount; i++)
                     {
                         // XH_STEAMLIMT is read once before the loop; when it is neither "HEAT" nor
                         // "DUTY", or missing, no row is collapsed for steam heating.
-                        if (val1 == "HEAT")
+                        if (steamLimit == "HEAT")
                         {
                             if (allVariables_table.Rows[i].Tag.ToString() == "(Medium mass flow rate)" || allVariables_table.Rows[i].Tag.ToString() == "(Medium inlet temperature)" || allVariables_table.Rows[i].Tag.ToString() == "(Medium temperature)")
                             {
                                 allVariables_table.Rows[i].Visibility = Visibility.Collapsed;
                             }
                         }
-                        else if (val1 == "DUTY")
+                        else if (steamLimit == "DUTY")
                         {
                             if (allVariables_table.Rows[i].Tag.ToString() == "(Medium mass flow rate)" || allVariables_table.Rows[i].Tag.ToString() == "(Medium inlet temperature)" || allVariables_table.Rows[i].Tag.ToString() == "(Medium temperature)" || allVariables_table.Rows[i].Tag.ToString() == "(Steam mass flow)")
                             {
@@ -666,11 +666,11 @@ namespace WpfPLBatchSep
             if (node != null)
             {
                 string val;
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.XC_OPT";
-                if (t?.BatchGet(path, "value") != null)
+                if (cxsCase?.BatchGet(path, "value") != null)
                 {
-                    val = (string)t.BatchGet(path, "value");
+                    val = (string)cxsCase.BatchGet(path, "value");
                     // An unknown XC_OPT code becomes an empty string and takes the default branch
                     // of CollapseRows_gcXCOptions.
                     strCoolingOption = "";
@@ -755,11 +755,11 @@ namespace WpfPLBatchSep
             if (node != null)
             {
                 string val;
-                CxsCase t = node.Case;
+                CxsCase cxsCase = node.Case;
                 string path = node.Path + ".Input.CC_OPT";
-                if (t?.BatchGet(path, "value") != null)
+                if (cxsCase?.BatchGet(path, "value") != null)
                 {
-                    val = (string)t.BatchGet(path, "value");
+                    val = (string)cxsCase.BatchGet(path, "value");
                     // The CC_OPT code is looked up in the jacket cooling map; an unknown code
                     // gives an empty string and the default branch.
                     strCoolingOption = "";
