@@ -51,14 +51,14 @@ namespace WpfPLBatchSep
         /// <summary>
         ///  Method used to initialize visibility of Coils heating option grid control.
         /// </summary>
-        /// <param name="getCoilHeatingOption">Variable used to specify the option of heating</param>
+        /// <param name="heatingOption">Variable used to specify the option of heating</param>
         /// <param name="allVariables_table">Store data in grid control.</param>
-        private void CollapseRows_gcCHOptions(string getCoilHeatingOption, AspenTech.Engineering.GridControls.DataTable allVariables_table)
+        private void CollapseRows_gcCHOptions(string heatingOption, AspenTech.Engineering.GridControls.DataTable allVariables_table)
         {
             // Rows.Count - 1 makes this the index of the last row, so the loops that test "i <=
             // rowscount" visit every row. On an empty table it is -1, so no loop body runs.
             int rowscount = allVariables_table.Rows.Count - 1;
-            switch (getCoilHeatingOption)
+            switch (heatingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= rowscount; i++)

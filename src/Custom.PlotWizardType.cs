@@ -26,12 +26,12 @@ namespace WpfPLBatchSep
         /// their Tag text. Rows are only ever collapsed here, never shown again, so rows hidden for
         /// an earlier option stay hidden unless the default case runs.
         /// </summary>
-        private void CollapseRows_gcJHOptions(string getJacketHeatingOption, DataTable allVariables_table)
+        private void CollapseRows_gcJHOptions(string heatingOption, DataTable allVariables_table)
         {                       
             // numrows is the last valid index, so every loop below runs to "i <= numrows". An
             // empty table gives -1, and those loops do nothing.
             int numrows = allVariables_table.Rows.Count - 1;
-            switch (getJacketHeatingOption)
+            switch (heatingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= numrows; i++)
@@ -140,20 +140,20 @@ namespace WpfPLBatchSep
         /// </summary>
         private void getJacketCoolingOption(DataTable allVariables_table)
         {
-            String getJacketCoolingOption = null;
+            String coolingOptionCode = null;
             CxsNode currentNode = _nodeCxs as CxsNode;
-            string getJacketCoolingOptionLabel = "";
+            string coolingOption = "";
             if (currentNode != null)
             {
                 CxsCase cxsCase = currentNode.Case;
                 string sPath = currentNode.Path + ".Input.JC_OPT";
                 if (cxsCase.BatchGet(sPath, "value") != null)
                 {
-                    getJacketCoolingOption = (string)cxsCase.BatchGet(sPath,
+                    coolingOptionCode = (string)cxsCase.BatchGet(sPath,
                         "value");
-                    if (strDic_JktCooling_options.ContainsKey(getJacketCoolingOption))
-                        getJacketCoolingOptionLabel = strDic_JktCooling_options[getJacketCoolingOption];
-                    CollapseRows_gcJCOptions(getJacketCoolingOptionLabel, allVariables_table);
+                    if (strDic_JktCooling_options.ContainsKey(coolingOptionCode))
+                        coolingOption = strDic_JktCooling_options[coolingOptionCode];
+                    CollapseRows_gcJCOptions(coolingOption, allVariables_table);
                 }
             }
         }
@@ -161,10 +161,10 @@ namespace WpfPLBatchSep
         /// Cooling counterpart of CollapseRows_gcJHOptions. Apart from the boilup and vaporization
         /// options, "(Steam mass flow)" is never hidden here.
         /// </summary>
-        private void CollapseRows_gcJCOptions(string getJacketCoolingOption, DataTable allVariables_table)
+        private void CollapseRows_gcJCOptions(string coolingOption, DataTable allVariables_table)
         {
             int numrows = allVariables_table.Rows.Count - 1;
-            switch (getJacketCoolingOption)
+            switch (coolingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= numrows; i++)

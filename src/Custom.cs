@@ -570,11 +570,11 @@ namespace WpfPLBatchSep
         /// the bracketed label exactly, including the parentheses. This method only ever collapses
         /// rows; it never makes a row visible except through the default branch.
         /// </summary>
-        private void CollapseRows_gcEXHXHtngOptions(string getEXHXHeatingOption, DataTable allVariables_table)
+        private void CollapseRows_gcEXHXHtngOptions(string heatingOption, DataTable allVariables_table)
         {
             int lastRowCount = allVariables_table.Rows.Count - 1;
 
-            switch (getEXHXHeatingOption)
+            switch (heatingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= lastRowCount; i++)
@@ -690,11 +690,11 @@ namespace WpfPLBatchSep
         /// "LMTD" or an empty string reach this switch. The boil-up and fraction cases cannot be
         /// reached from that map.
         /// </summary>
-        private void CollapseRows_gcXCOptions(string getEXCoolingOption, DataTable allVariables_table)
+        private void CollapseRows_gcXCOptions(string coolingOption, DataTable allVariables_table)
         {
             int lastRowCount = allVariables_table.Rows.Count - 1;
 
-            switch (getEXCoolingOption)
+            switch (coolingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= lastRowCount; i++)
@@ -777,11 +777,11 @@ namespace WpfPLBatchSep
         /// Coil cooling uses the same jacket cooling map as the jacket handler, so its boil-up and
         /// fraction cases likewise cannot be reached through getCoilsCoolingOption.
         /// </summary>
-        private void CollapseRows_gcCCOptions(string getCoilCoolingOption, DataTable allVariables_table)
+        private void CollapseRows_gcCCOptions(string coolingOption, DataTable allVariables_table)
         {
             int lastRowCount = allVariables_table.Rows.Count - 1;
 
-            switch (getCoilCoolingOption)
+            switch (coolingOption)
             {
                 case "SPECIFIED MEDIUM TEMPERATURE":
                     for (int i = 0; i <= lastRowCount; i++)
