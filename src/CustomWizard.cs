@@ -199,18 +199,18 @@ namespace WpfPLBatchSep
                 Variablelist v12 = new Variablelist("Liquid Component mass fraction", null);
                 if (node != null)
                 {
-                    var cs = node.Case;
+                    var cxsCase = node.Case;
                     var path = node.Path;
                     // The component list lives under the flowsheet root, so the path is cut just
                     // before "Blocks".
                     var blocksindex = path.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
-                    var get_input_models = path.Substring(0, blocksindex);
-                    get_input_models += "Components.Specifications.Input.TYPE";
+                    var componentsPath = path.Substring(0, blocksindex);
+                    componentsPath += "Components.Specifications.Input.TYPE";
                     // child_ids comes back as one whitespace-separated string, and an empty or
                     // missing result leaves childnodes empty.
-                    var childnode = cs.BatchGet(get_input_models, "child_ids");
-                    if (childnode != null)
-                        childnodes = childnode.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
+                    var childIds = cxsCase.BatchGet(componentsPath, "child_ids");
+                    if (childIds != null)
+                        childnodes = childIds.ToString().Split().Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
                 }
                 // The component list fetched once here is reused for every per-component variable
                 // that follows, so they all share the same order.
