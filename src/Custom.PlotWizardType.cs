@@ -236,14 +236,14 @@ namespace WpfPLBatchSep
                 return;
             }
 
-            var casObj = nodeCxsCurrent.Case;
+            var cxsCase = nodeCxsCurrent.Case;
             var sNodePath = nodeCxsCurrent.Path;
             // The type path is built from the part of the node path before "Blocks". If "Blocks"
             // is missing, IndexOf returns -1 and Substring throws.
             var startpos = sNodePath.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
             var sTypepath = sNodePath.Substring(0, startpos);
             sTypepath += "Components.Specifications.Input.TYPE";
-            object vType = casObj.BatchGet(sTypepath, "child_ids");
+            object vType = cxsCase.BatchGet(sTypepath, "child_ids");
             if (vType == null)
             {
                 return;
