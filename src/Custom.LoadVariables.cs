@@ -33,10 +33,9 @@ namespace WpfPLBatchSep
             if (gcVariables == null)
                 return;
 
-            // currNode and _node are the same cast of _nodeCxs. Either one is null when _nodeCxs
-            // is not a CxsNode, and every simulator lookup below is skipped in that case.
-            AspenTech.AspenCxs.CxsNode currNode = this._nodeCxs as AspenTech.AspenCxs.CxsNode;
-            AspenTech.AspenCxs.CxsNode _node = this._nodeCxs as AspenTech.AspenCxs.CxsNode;
+            // currNode is null when _nodeCxs is not a CxsNode, and every simulator lookup below is
+            // skipped in that case.
+            CxsNode currNode = this._nodeCxs as CxsNode;
 
             // The component id list is filled once by the first component-resolved variable in a
             // branch. The later AddchildToVariable calls in that branch reuse it, so that lookup
@@ -94,7 +93,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     // CONFIG is read as a string, trimmed and upper-cased before the comparison.
                     // With a value of " column ", the boilup rates are offered.
                     string path = currNode.Path + ".Input.CONFIG";
@@ -133,7 +132,7 @@ namespace WpfPLBatchSep
                     Variablelist t7 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_LMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         // The component list sits under the flowsheet root, which is the part of
                         // the node path before "Blocks". With "Root.Data.Blocks.B1", the prefix is
@@ -336,9 +335,9 @@ namespace WpfPLBatchSep
                 }
                 // Component generation rates are only offered when the flowsheet defines at least
                 // one reaction.
-                if (_node != null)
+                if (currNode != null)
                 {
-                    AspenTech.AspenCxs.CxsCase nodeCase2 = _node.Case;
+                    CxsCase nodeCase2 = currNode.Case;
                     string path = currNode.Path;
                     // Captures everything up to the second dot, lazily. "Root.Data.Blocks.B1"
                     // gives "Root.Data", so the reactions path becomes
@@ -372,7 +371,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     // Physical properties (density, viscosity, surface tension) only exist when
                     // CALCPROPS is set on the block. Convert.ToBoolean decides from the returned
                     // value.
@@ -497,7 +496,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     string path = currNode.Path + ".Input.CALCPROPS";
                     object value_calc = nodeCase.BatchGet(path, "value");
                     if (value_calc != null && Convert.ToBoolean(value_calc))
@@ -535,7 +534,7 @@ namespace WpfPLBatchSep
                     Variablelist t7 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_LMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         int words_count = path2.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
@@ -742,7 +741,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     string path = currNode.Path + ".Input.CALCPROPS";
                     object value_calc = nodeCase.BatchGet(path, "value");
                     if (value_calc != null && Convert.ToBoolean(value_calc))
@@ -779,7 +778,7 @@ namespace WpfPLBatchSep
                     Variablelist t7 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_LMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         int words_count = path2.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
@@ -975,7 +974,7 @@ namespace WpfPLBatchSep
                     Variablelist t7 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_LMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         int words_count = path2.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
@@ -1117,7 +1116,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     string path = currNode.Path + ".Input.CALCPROPS";
                     object value_calc = nodeCase.BatchGet(path, "value");
                     if (value_calc != null && Convert.ToBoolean(value_calc))
@@ -1253,7 +1252,7 @@ namespace WpfPLBatchSep
                     Variablelist t12 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_LMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         int words_count = path2.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
@@ -1435,7 +1434,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     string path = currNode.Path + ".Input.CALCPROPS";
                     object value_calc = nodeCase.BatchGet(path, "value");
                     if (value_calc != null && Convert.ToBoolean(value_calc))
@@ -1471,7 +1470,7 @@ namespace WpfPLBatchSep
                 // flowsheet root.
                 if (currNode != null)
                 {
-                    AspenTech.AspenCxs.CxsCase nodeCase2 = currNode.Case;
+                    CxsCase nodeCase2 = currNode.Case;
                     string path = currNode.Path;
                     Regex regex = new Regex(@"(.*?\..*?)(:?\.)");
                     Match match = regex.Match(path);
@@ -1503,7 +1502,7 @@ namespace WpfPLBatchSep
                 // Column Internals subobject.
                 if (currNode != null)
                 {
-                    AspenTech.AspenCxs.CxsCase nodeCase2 = currNode.Case;
+                    CxsCase nodeCase2 = currNode.Case;
                     string path = currNode.Path + @".Subobjects.Column Internals";
                     object value2 = nodeCase2.BatchGet(path, "child_ids");
                     if (value2 != null)
@@ -1560,7 +1559,7 @@ namespace WpfPLBatchSep
                 int ndist_recv = 1;
                 if (currNode != null)
                 {
-                    AspenTech.AspenCxs.CxsCase nodeCase = currNode.Case;
+                    CxsCase nodeCase = currNode.Case;
                     string path = currNode.Path + ".Input.NDISTRECV";
                     if (nodeCase.BatchGet(path, "value") != null)
                     {
@@ -1581,7 +1580,7 @@ namespace WpfPLBatchSep
                     Variablelist t1 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_CMassF, null, null);
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                        CxsCase nodeCase1 = currNode.Case;
                         string path2 = currNode.Path;
                         int words_count = path2.IndexOf("Blocks", StringComparison.OrdinalIgnoreCase);
 
@@ -1695,7 +1694,7 @@ namespace WpfPLBatchSep
                 {
                     if (currNode != null)
                     {
-                        AspenTech.AspenCxs.CxsCase nodeCase12 = currNode.Case;
+                        CxsCase nodeCase12 = currNode.Case;
                         string path2 = currNode.Path + ".Input.SDRECV_STRM";
                         object option_list = nodeCase12.BatchGet(path2, "option_list");
                         {
@@ -1737,7 +1736,7 @@ namespace WpfPLBatchSep
                 if (currNode != null)
                 {
 
-                    AspenTech.AspenCxs.CxsCase nodeCase1 = currNode.Case;
+                    CxsCase nodeCase1 = currNode.Case;
                     string path2 = currNode.Path;
                     // Same root-prefix lookup as in the other sections: the part of the path
                     // before "Blocks" plus the component specification path.
