@@ -285,9 +285,8 @@ namespace WpfPLBatchSep
         {
             int nstage = 0;
 
-            if (_nodeCxs is CxsNode)
+            if (_nodeCxs is CxsNode currentCxsNode)
             {
-				CxsNode currentCxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = currentCxsNode.Case;
                 string path = currentCxsNode.Path + ".Input.NSTAGE";
                 // The value is read twice; a non-null value that is not an int throws at the cast.
@@ -302,9 +301,8 @@ namespace WpfPLBatchSep
         {
             string sBlockID = "";
 
-            if (_nodeCxs is CxsNode)
+            if (_nodeCxs is CxsNode currentCxsNode)
             {
-                CxsNode currentCxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = currentCxsNode.Case;
                 string path = currentCxsNode.Path;
 
@@ -332,9 +330,8 @@ namespace WpfPLBatchSep
 
 		private void InitDialogSettings()
 		{
-		    if (_nodeCxs is CxsNode)
+		    if (_nodeCxs is CxsNode currentCxsNode)
             {
-				CxsNode currentCxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = currentCxsNode.Case;
                 string path = currentCxsNode.Path + ".Input.VALIDPHASES";
                 if (cxsCase.BatchGet(path, "value") != null)
@@ -353,9 +350,8 @@ namespace WpfPLBatchSep
 		
 		private void InitCurveList()
 		{
-		    if (_nodeCxs is CxsNode)
+		    if (_nodeCxs is CxsNode currentCxsNode)
             {
-				CxsNode currentCxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = currentCxsNode.Case;
                 string path = currentCxsNode.Path;
 				

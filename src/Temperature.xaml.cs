@@ -245,9 +245,8 @@ namespace WpfPLBatchSep
             int nStage = 0;
             // Returns 0 when the node is not a CxsNode or NSTAGE has no value. The cast assumes
             // the stored value is boxed as an int.
-            if (_nodeCxs is CxsNode)
+            if (_nodeCxs is CxsNode cxsNode)
             {
-                CxsNode cxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = cxsNode.Case;
                 string path = cxsNode.Path + ".Input.NSTAGE";
                 if (cxsCase.BatchGet(path, "value") != null)
@@ -261,9 +260,8 @@ namespace WpfPLBatchSep
         private string GetBlockID()
         {
             string id = "";
-            if (_nodeCxs is CxsNode)
+            if (_nodeCxs is CxsNode cxsNode)
             {
-                CxsNode cxsNode = _nodeCxs as CxsNode;
                 CxsCase cxsCase = cxsNode.Case;
                 string path = cxsNode.Path;
                 // Strips the known path prefixes and then the trailing dot to leave the block id.
