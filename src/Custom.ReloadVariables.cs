@@ -47,7 +47,7 @@ namespace WpfPLBatchSep
             // Stage results. Scalar rows come first, then per-component fractions, then holdups
             // and volumes, then the optional property, reaction and internals rows. The grid order
             // follows this sequence.
-            if (treeSelecteditem == StageTVI) //图标里的组件对象的命名
+            if (treeSelecteditem == StageTVI) // the stage item of the category tree
             {
                 if (Variables.Count > 0)
                     Variables.Clear();
@@ -65,7 +65,7 @@ namespace WpfPLBatchSep
                 tempRow1.label_selectedRow.Add(treeSelecteditem.Header + "." + tempRow1.VariablesName);
                 Variables.Add(tempRow1);
 
-                Variablelist tempRow2 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_Duty, //显示结果的变量名
+                Variablelist tempRow2 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_Duty, // the name of the variable whose results are shown
                                             null, null);
                 tempRow2.label_selectedRow.Add(treeSelecteditem.Header + "." + tempRow2.VariablesName);
                 Variables.Add(tempRow2);                
@@ -198,7 +198,7 @@ namespace WpfPLBatchSep
                 }
                 rowscount = Variables.Count + i;
 
-                Variablelist tempRow16 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_L1MoleF, null, null);//变量名，变量ID，AspenNodeName
+                Variablelist tempRow16 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_L1MoleF, null, null);// variable name, variable id, node name
                 tempRow16.AddchildToVariable(tempRow16, listsubname, treeSelecteditem);
                 Variables.Add(tempRow16);
                 foreach (string item in tempRow16.childnode)
@@ -387,7 +387,7 @@ namespace WpfPLBatchSep
                 Variablelist tempRow39 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_CMassF, null, null);
 
                 // Same component lookup and "Blocks" precondition as the stage branch.
-                if (n != null)//无名节点不会触发
+                if (n != null) // a node with no name does not get here
                 {
                     CxsCase newActiveCase = n.Case;
                     string nodePath = n.Path;
@@ -470,7 +470,7 @@ namespace WpfPLBatchSep
                     Variables.Clear();
                 Variablelist tempRow39 = new Variablelist(WpfPLBatchSepResources.CustomPlot_Vars_CMassF, null, null);
 
-                if (n != null)//无名节点不会触发
+                if (n != null) // a node with no name does not get here
                 {
                     CxsCase newActiveCase = n.Case;
                     string nodePath = n.Path;
